@@ -1,0 +1,31 @@
+using Microsoft.Xna.Framework.Input;
+
+using dataClasses;
+using dataClasses.levelStructure;
+
+using DaldeRio.engineCore;
+using DaldeRio.engineCore.core;
+using DaldeRio.engineCore.ai;
+using DaldeRio.engineCore.ui;
+using DaldeRio.engineCore.ui.transitions;
+using DaldeRio.engineCore.objects;
+using DaldeRio.engineCore.utils;
+
+namespace BrabeVik.ui {
+	/// <summary>
+	/// Intro cutscene read from JSON that goes on to the game logo screen; the two true flags go
+	/// straight to the base screen.
+	/// </summary>
+	public class Intro : CutsceneScreen {
+
+		public Intro() : base(UI.MenuScreen.GameLogo, "cutscenes/intro", true, true) {
+			ContentType = DaldeRio.engineCore.utils.AssetLoader.ContentType.JSON;
+            
+			// Only registered controls move focus here.
+			focusGroup.CurrentControlMode	= FocusGroup.ControlMode.REGISTERED_CONTROLS;
+			Font	= "font/Menu_30pt";
+			// Blank until the cutscene data supplies text.
+			Text	= "";
+		}
+	}
+}
