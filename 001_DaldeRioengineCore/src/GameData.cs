@@ -29,8 +29,8 @@ namespace DaldeRio.engineCore
         public const int halfBufferWidth = 640;
         public const int halfBufferHeight = 360;
 
-        //public editor for in game tools
-        public const bool EDITOR = false;
+        //public editor for in game tools (the game's --editor option)
+        public static bool EDITOR = false;
 
         //lets the engine know if we are in debug mode (draws debug console to screen)
         public const bool DEBUG = false;

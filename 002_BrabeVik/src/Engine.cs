@@ -4,18 +4,18 @@ using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.settings;
 using DaldeRio.engineCore.ui;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Input;
+using System.Linq;
 using System.Diagnostics;
 using BrabeVik.@file;
+using SaveData = BrabeVik.@file.SaveData;
 using BrabeVik.objects;
 using Microsoft.Xna.Framework.GamerServices;
-using DaldeRio.engineCore.utils.scripting.performers;
 using BrabeVik.ui.elements;
-using DaldeRio.engineCore.ui.vfx;
 
 namespace BrabeVik
 {
@@ -29,6 +29,9 @@ namespace BrabeVik
         static public EffectParameter bossFlashAmount = null;
 
         protected AwardNotification awardNotification;
+
+        private static bool resetting = false;
+        private bool editorKeyDown = false;
 
         /// <summary>
         /// frameRate defaults to 1000/60 milliseconds, one 60 Hz frame.
@@ -74,8 +77,13 @@ namespace BrabeVik
             Debug.WriteLine("ENGINE LOADGAME");
             // A trial copy resets progress before loading, so each trial session starts from a
             // fresh game.
-            if (GameData.DEMO)
+            // The reset loads the defaults, which runs LoadGame again; that inner run must not reset.
+            if (GameData.DEMO && !resetting)
+            {
+                resetting = true;
                 ResetGame();
+                resetting = false;
+            }
             base.LoadGame();
 
             // Player status is loaded after the base load so it reads the data that load just
@@ -170,6 +178,18 @@ namespace BrabeVik
                 GameData.DEMO = Guide.IsTrialMode;
             }
 
+            // With --editor, F1 in a level opens the level editor over it, and closes it again.
+            bool editorKey = Keyboard.GetState().IsKeyDown(Keys.F1);
+            if (GameData.EDITOR && editorKey && !editorKeyDown && Mode == EngineMode.Game)
+            {
+                if (GameData.EDITORINSTANCE == null)
+                    GameData.EDITORINSTANCE = new BrabeVik.editor.Game3Editor();
+                newWorldOrder = activeWorlds.Contains(GameData.EDITORINSTANCE)
+                    ? activeWorlds.Where(w => w != GameData.EDITORINSTANCE).ToList()
+                    : activeWorlds.Concat(new World[] { GameData.EDITORINSTANCE }).ToList();
+            }
+            editorKeyDown = editorKey;
+
             uint TOTALCOUNT = 0;
             // The object total is shown only in the debug text.
             activeWorlds.ForEach(x => TOTALCOUNT += x.count);
@@ -186,8 +206,8 @@ namespace BrabeVik
                     {
                         // Only game mode is switched, so a menu that is already open is not
                         // switched again.
-                        if (Mode == EngineMode.GameMode)
-                            DoMode(EngineMode.MenuMode);
+                        if (Mode == EngineMode.Game)
+                            DoMode(EngineMode.Menu);
                         GameData.ui.ShowScreen(UI.MenuScreen.DemoOver);
                     }
                 }

@@ -2,7 +2,6 @@ using System;
 
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.achievements;
-using DaldeRio.engineCore.achievements.goals;
 using DaldeRio.engineCore.utils;
 
 using Microsoft.Xna.Framework;
@@ -11,7 +10,6 @@ using dataClasses.levelStructure;
 
 using BrabeVik.file;
 using BrabeVik.ui;
-using BrabeVik.ui.achievements;
 using BrabeVik.objects;
 
 namespace BrabeVik {
@@ -49,6 +47,13 @@ namespace BrabeVik {
 		public static string CurrentLevelPath;
 		public static int difficultyModifier = 1;
 		public static int playerHitY = 660;
+
+		/// <summary>
+		/// The splitter halves' colours, as indexes into ColorRef.
+		/// </summary>
+		public enum ColorList { PINK, YELLOW, GREEN, PURPLE }
+
+		public static Point BASERESOLUTION = new Point(bufferWidth, bufferHeight);
 
 		public static Color[] ColorRef = new Color[] { Color.Red, Color.Blue, Color.Green, Color.Yellow };
 

@@ -7,6 +7,7 @@ namespace BrabeVik
 		/// </summary>
 		static void Main(string[] args)
 		{
+            DaldeRio.engineCore.GameData.EDITOR = System.Array.IndexOf(args, "--editor") >= 0;
             // Disposing happens once Run returns or throws, releasing game resources.
             using (MainGame p_Game = new MainGame())
             {

@@ -51,9 +51,9 @@ namespace BrabeVik
 
         public UI()
         {
-            back = new[] {GameInput.Key.ESCAPE};
+            back = new[] {GameInput.Key.B};
 
-            select = new[] {GameInput.Key.ENTER, GameInput.Key.SELECTOPTION};
+            select = new[] {GameInput.Key.Start, GameInput.Key.A};
 
             _rootScr = MenuScreen.CompanyLogo;
             _pauseScr = MenuScreen.Pause;

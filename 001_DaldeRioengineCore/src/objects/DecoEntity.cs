@@ -1,9 +1,7 @@
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.scenario;
 using DaldeRio.engineCore.mask;
-using DaldeRio.engineCore.ai;
 using dataClasses.spriteSheetData;
 
 namespace DaldeRio.engineCore.objects

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using dataClasses;
 using DaldeRio.engineCore.utils;
 using System.Diagnostics;
-using DaldeRio.engineCore.levels;
 
 namespace DaldeRio.engineCore.objects {
 	/// <summary>

@@ -1,15 +1,8 @@
 using System;
-using DaldeRio.engineCore.level.tiles;
 using DaldeRio.engineCore.mask;
-using DaldeRio.engineCore.sprite;
-using DaldeRio.engineCore.level;
-using DaldeRio.engineCore.engine;
 using DaldeRio.engineCore.input;
 using Microsoft.Xna.Framework.Input;
 using DaldeRio.engineCore.sound;
-using DaldeRio.engineCore.level.environment;
-using DaldeRio.engineCore.level.weather;
-using DaldeRio.engineCore.sound.system;
 
 namespace DaldeRio.engineCore.objects {
     public class SoundEmitter : Entity {

@@ -2,7 +2,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using DaldeRio.engineCore.objects.com;
 using System.Collections.Generic;
 using dataClasses;
 using DaldeRio.engineCore.utils;

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using DaldeRio.engineCore.render;
 using DaldeRio.engineCore.core;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore.mask;

@@ -5,8 +5,6 @@ using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
-using DaldeRio.engineCore.levels;
-using DaldeRio.engineCore.engineElements;
 using DaldeRio.engineCore.utils.tweens;
 using Microsoft.Xna.Framework.Graphics;
 

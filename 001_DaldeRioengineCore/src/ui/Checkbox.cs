@@ -1,7 +1,6 @@
 using System;
 using DaldeRio.engineCore.mask;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.objects.com;
 using DaldeRio.engineCore.utils;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;

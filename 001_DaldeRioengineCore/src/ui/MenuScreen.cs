@@ -6,11 +6,9 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.render;
 using Microsoft.Xna.Framework.Input;
 using DaldeRio.engineCore;
 using dataClasses.levelStructure;
-using dataClasses.staticData;
 using System.Reflection;
 
 namespace DaldeRio.engineCore.ui
@@ -176,6 +174,11 @@ namespace DaldeRio.engineCore.ui
         #endregion
 
         #region constructor
+        public MenuScreen()
+            : this(1)
+        {
+        }
+
         public MenuScreen(uint fyDim)
         {
             _fg = new FocusGroup(fyDim);

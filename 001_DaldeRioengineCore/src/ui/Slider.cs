@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.render;
 
 namespace DaldeRio.engineCore.ui
 {

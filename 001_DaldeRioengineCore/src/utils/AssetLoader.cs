@@ -23,7 +23,22 @@ namespace DaldeRio.engineCore.utils
             Level = 0,
             UI,
             Default,
-            Debug
+            Debug,
+            // The kinds below are loaded by the default manager.
+            Data,
+            XML,
+            Local,
+            Xna,
+            Global,
+            NoPreMultiplyAlpha,
+            INTERNAL,
+            XBOX_Resource,
+            Misc,
+            Engine,
+            MENU,
+            PlayerSprite,
+            DYNAMIC_CONTENT,
+            JSON
         };
 
         protected static Microsoft.Xna.Framework.Content.ContentManager DEBUG;
@@ -43,7 +58,19 @@ namespace DaldeRio.engineCore.utils
             UICM = new Microsoft.Xna.Framework.Content.ContentManager(CM.ServiceProvider, CM.RootDirectory);
             levelCM = new SharedContentManager(CM.ServiceProvider, CM.RootDirectory);
 
-            System.Diagnostics.Debug.WriteLine("ASSETLOADER STARTUP: Debug Content loader NOT initialized. DEBUG == false");
+            // The editor's fonts come through the Debug manager.
+            if (GameData.EDITOR)
+                DEBUG = new Microsoft.Xna.Framework.Content.ContentManager(CM.ServiceProvider, CM.RootDirectory);
+            else
+                System.Diagnostics.Debug.WriteLine("ASSETLOADER STARTUP: Debug Content loader NOT initialized. DEBUG == false");
+        }
+
+        /// <summary>
+        /// Folder the content managers read from, for content that is not built to XNB.
+        /// </summary>
+        public static string RootDirectory
+        {
+            get { return CM.RootDirectory; }
         }
 
         public static void Initialize()

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Microsoft.Xna.Framework.Storage;
 
 namespace DaldeRio.engineCore.utils {
     public class Logger {

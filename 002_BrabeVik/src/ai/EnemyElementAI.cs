@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using DaldeRio.engineCore.geom;
 using BrabeVik.objects;
 
 namespace BrabeVik.ai

@@ -1,16 +1,12 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.draw;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.mask;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.utils;
-using SquidLib;
-using SquidLib.Debug;
-using SquidLib.Draw;
 
 namespace BrabeVik.editor {
     /// <summary>

@@ -2,8 +2,6 @@ using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.controllers;
-using DaldeRio.engineCore.graphics.render;
 using BrabeVik.objects;
 
 namespace BrabeVik.file

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework.Content;
 using DaldeRio.engineCore;
 using BrabeVik.objects.bosses;
-using DaldeRio.engineCore.graphics.data;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.objects;

@@ -1,7 +1,6 @@
 using BrabeVik.effects;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.utils.AssetLoader;
 using DaldeRio.engineCore.particleSystem;
 
 namespace BrabeVik.objects
@@ -21,10 +20,10 @@ namespace BrabeVik.objects
         /// </summary>
         public BackgroundEnemy(Color Color, float Scale, float x = 0, float y = 0) : base(x, y)
         {
-            ContentType = DaldeRio.engineCore.utils.AssetLoader.ContentType.LEVEL;
+            ContentType = DaldeRio.engineCore.utils.AssetLoader.ContentType.Level;
             explosion = ParticleDatabase.enemyExplosion();
             trail = ParticleDatabase.enemySmoke();
-            renderObject.useSpriteSheet(SpriteSheet.getSpriteSheet("backgrounds/backgroundEnemy", "BACKGROUND_ENEMY", DaldeRio.engineCore.utils.AssetLoader.ContentType.GLOBAL));
+            renderObject.useSpriteSheet(SpriteSheet.getSpriteSheet("backgrounds/backgroundEnemy", "BACKGROUND_ENEMY", DaldeRio.engineCore.utils.AssetLoader.ContentType.Global));
             // The trail is tinted once here with the same color as the body; the explosion takes
             // its start color in removed().
             renderObject.color = trail.colorStart = trail.colorEnd = Color;

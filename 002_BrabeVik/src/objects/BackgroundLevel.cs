@@ -102,7 +102,7 @@ namespace BrabeVik.objects
 
         public override void end()
         {
-            CLEARALL();
+            removeAll();
             base.end();
         }
 

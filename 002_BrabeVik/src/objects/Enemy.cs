@@ -10,6 +10,7 @@ using BrabeVik.effects;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.sound;
 using dataClasses.levelStructure;
+using static DaldeRio.engineCore.utils.StringEnum;
 
 namespace BrabeVik.objects
 {
@@ -114,7 +115,7 @@ namespace BrabeVik.objects
                 if (_escapeSpawnParameter == null)
                     _escapeSpawnParameter = new SpawnParameters(
                         new SpawnData() {
-                            ColorPool = new int[] { (int)GameData.ColorType.White, (int)GameData.ColorType.Red, (int)GameData.ColorType.Green, (int)GameData.ColorType.Blue },
+                            ColorPool = new int[] { (int)GameData.ColorType.Color4, (int)GameData.ColorType.Color1, (int)GameData.ColorType.Color3, (int)GameData.ColorType.Color2 },
                             LevelPool = new uint[] { 0 }, LoadoutPool = new int[] { 0 }, MinX = 0, MinY = 0, MaxX = 0, MaxY = 0, TypePool = new int[]{ (int)EnemyType.EscapePod }, PathPool = new PathData[0]
                         });
                 return _escapeSpawnParameter;
@@ -522,7 +523,7 @@ namespace BrabeVik.objects
                             TypePool = new int[] { (int)EnemyType.SpaceInvader },
                             LevelPool = new uint[]{ (uint)0 },
                             LoadoutPool = new int[] { 0 },
-                            ColorPool = new int[]{ (int)GameData.ColorType.White },
+                            ColorPool = new int[]{ (int)GameData.ColorType.Color4 },
                             MaxX = 0, MaxY = 0, MinX = 0, MinY = 0
                         };
 
@@ -535,22 +536,22 @@ namespace BrabeVik.objects
                             case 0:
                             default:
                                 data.TypePool = new int[] { (int)EnemyType.Sine };
-                                data.ColorPool = new int[] { (int)GameData.ColorType.White, (int)GameData.ColorType.Red };
+                                data.ColorPool = new int[] { (int)GameData.ColorType.Color4, (int)GameData.ColorType.Color1 };
                                 data.LevelPool = new uint[]{ e._enemyLevel };
                                 break;
                             case 1:
                                 data.TypePool = new int[] { (int)EnemyType.SpaceInvader };
-                                data.ColorPool = new int[] { (int)GameData.ColorType.Red, (int)GameData.ColorType.Green, (int)GameData.ColorType.Blue };
+                                data.ColorPool = new int[] { (int)GameData.ColorType.Color1, (int)GameData.ColorType.Color3, (int)GameData.ColorType.Color2 };
                                 data.LevelPool = new uint[] { e._enemyLevel };
                                 break;
                             case 2:
                                 data.TypePool = new int[] { (int)EnemyType.Splitter };
-                                data.ColorPool = new int[] { (int)GameData.ColorType.White, (int)GameData.ColorType.Red, (int)GameData.ColorType.Green, (int)GameData.ColorType.Blue };
+                                data.ColorPool = new int[] { (int)GameData.ColorType.Color4, (int)GameData.ColorType.Color1, (int)GameData.ColorType.Color3, (int)GameData.ColorType.Color2 };
                                 data.LevelPool = new uint[] { e._enemyLevel };
                                 break;
                             case 3:
                                 data.TypePool = new int[] { (int)EnemyType.Kamikaze };
-                                data.ColorPool = new int[] { (int)GameData.ColorType.White, (int)GameData.ColorType.Red, (int)GameData.ColorType.Green, (int)GameData.ColorType.Blue };
+                                data.ColorPool = new int[] { (int)GameData.ColorType.Color4, (int)GameData.ColorType.Color1, (int)GameData.ColorType.Color3, (int)GameData.ColorType.Color2 };
                                 data.LevelPool = new uint[] { e._enemyLevel };
                                 break;
 

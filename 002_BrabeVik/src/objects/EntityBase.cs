@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.graphics;
-using DaldeRio.engineCore.wrappers;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.mask;
-using DaldeRio.engineCore.file.XMLData;
 using DaldeRio.engineCore.objects;
-using BrabeVik.world.level;
 
 namespace BrabeVik.objects
 {

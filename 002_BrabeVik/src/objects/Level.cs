@@ -10,7 +10,6 @@ using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.utils;
-using DaldeRio.engineCore.config;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.achievements;
 
@@ -195,7 +194,7 @@ namespace BrabeVik.objects
             if (  (bool)GameData.GetData("NewGame")  ) 
             { 
                 GameData.ui.ShowScreen( UI.MenuScreen.HowToPlay_0); 
-                EngineCore.DoMode(EngineCore.EngineMode.UI); 
+                EngineCore.DoMode(EngineCore.EngineMode.Menu); 
             }
 
             if (  GameData.BossLevel  )
@@ -305,7 +304,7 @@ namespace BrabeVik.objects
             if (victoryCooldown <= 0)
             {
                 GameData.ui.ShowScreen(UI.MenuScreen.LevelSummary, currentLevel);
-                EngineCore.DoMode(EngineCore.EngineMode.UI);
+                EngineCore.DoMode(EngineCore.EngineMode.Menu);
                 // ClearLevel runs after switching to UI mode.
                 ClearLevel();
             }

@@ -2,18 +2,14 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.draw;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.mask;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.utils;
-using BrabeVik.level;
-using BrabeVik.objects.ai;
 using BrabeVik.ui;
 using BrabeVik.ui.elements;
-using BrabeVik.world;
 
 namespace BrabeVik.objects {
     public class PlayerActor : EntityBase {
@@ -121,7 +117,7 @@ namespace BrabeVik.objects {
                 _input.playerIndex = _player;
 
                 // Mouse input always uses the keyboard reticle.
-                if (_input.InputType == GameInput.InputType.Mouse)
+                if (_input.InputType == GameInput.InputType.KEYBOARD)
                     CurrentFireMode = FireModes.Keyboard;
             }
         }
@@ -138,13 +134,13 @@ namespace BrabeVik.objects {
         public void NextFireMode() {
             // Mouse players keep the keyboard mode; the controller toggles between Buttons and
             // Bumpers.
-            if (Input.InputType == GameInput.InputType.Mouse) return;
+            if (Input.InputType == GameInput.InputType.KEYBOARD) return;
 
             CurrentFireMode = (CurrentFireMode == FireModes.Buttons) ? FireModes.Bumpers : FireModes.Buttons;
         }
 
         public void PrevFireMode() {
-            if (Input.InputType == GameInput.InputType.Mouse) return;
+            if (Input.InputType == GameInput.InputType.KEYBOARD) return;
 
             CurrentFireMode = (CurrentFireMode == FireModes.Buttons) ? FireModes.Bumpers : FireModes.Buttons;
         }
@@ -187,7 +183,7 @@ namespace BrabeVik.objects {
             fireSound = true;
             base.update();
 
-            if (Input.InputType == GameInput.InputType.Mouse) {
+            if (Input.InputType == GameInput.InputType.KEYBOARD) {
                 if (Input.HatUp.pressed) useBomb();
 
                 Y = GameInput.mouseY;

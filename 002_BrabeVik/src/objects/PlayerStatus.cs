@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework.GamerServices;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.graphics;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.sound;
@@ -11,11 +10,8 @@ using DaldeRio.engineCore.file;
 using System.Diagnostics;
 using DaldeRio.engineCore.input;
 using Microsoft.Xna.Framework;
-using BrabeVik.graphics.particle_effect;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore.utils;
-using BrabeVik.geom;
-using BrabeVik.inscription;
 using DaldeRio;
 using DaldeRio.engineCore.achievements;
 namespace BrabeVik.objects
@@ -323,7 +319,7 @@ namespace BrabeVik.objects
                     //show the death cutscene
                     DaldeRio.engineCore.GameData.ui.ShowScreen(UI.MenuScreen.DeathCutscene, null, false);
                     //switch to menu mode
-                    EngineCore.DoMode(EngineCore.EngineMode.MENU);
+                    EngineCore.DoMode(EngineCore.EngineMode.Menu);
                     //remove all enemies
                     Level.ClearLevel();
                 }

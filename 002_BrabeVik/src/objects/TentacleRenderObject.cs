@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.graphics;
 using System;
 using DaldeRio.engineCore.objects;
 

@@ -276,10 +276,10 @@ namespace BrabeVik.objects
                 case PlayerActor.FireModes.Keyboard:
                     fireConfig = GameData.FireModeKeyboard;
                     break;
-                case PlayerActor.FireModes.X360:
+                case PlayerActor.FireModes.Buttons:
                     fireConfig = GameData.FireModeButtons;
                     break;
-                case PlayerActor.FireModes.Bumper:
+                case PlayerActor.FireModes.Bumpers:
                     fireConfig = GameData.FireModeBumper;
                     break;
                 default:

@@ -1,8 +1,5 @@
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.graphics;
-using DaldeRio.engineCore.graphics.widgets;
-using BrabeVik.objects.widgets;
 using System;
 
 namespace BrabeVik.objects

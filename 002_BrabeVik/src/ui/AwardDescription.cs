@@ -39,14 +39,14 @@ namespace BrabeVik.ui
 
 			titleText			= NewTextObject("", "font/Menu_30pt", 0f, 0f, 0.1f);
 			titleText.MaxLines	= 2;
-			titleText.Align		= TextObject.Alignment.CENTER;
+			titleText.Align		= TextObject.Alignment.Center;
 			titleText.TextboxWidth = 500;
 			titleText.X			= descriptionBg.X + descriptionBg.halfWidth - titleText.HalfWidth;
 			titleText.Y			= descriptionBg.Y + 160;
 
 			descriptionText		= NewTextObject("", "font/Menu_14pt", 0f, 0f, 0.1f);
 			descriptionText.MaxLines	= 3;
-			descriptionText.Align = TextObject.Alignment.CENTER;
+			descriptionText.Align = TextObject.Alignment.Center;
 			descriptionText.Color = new Microsoft.Xna.Framework.Color(64, 41, 21);
 			descriptionText.TextboxWidth = 400;
 			descriptionText.X	= descriptionBg.X + descriptionBg.halfWidth - descriptionText.HalfWidth;

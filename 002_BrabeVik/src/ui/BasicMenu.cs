@@ -21,6 +21,11 @@ namespace BrabeVik.ui
         protected InputElement _startPrompt;
         protected InputElement _acceptPrompt;
 
+        public BasicMenu()
+            : this(1)
+        {
+        }
+
         public BasicMenu(uint fyDim)
             : base(fyDim, "ui/menu_background")
         {
@@ -37,8 +42,8 @@ namespace BrabeVik.ui
             _menuTitle = new TextObject("Title", "font/Menu_30pt", 0, 0);
             _menuSubtitle = new TextObject("- Subtitle", "font/Menu_24pt", 0, 0);
             _backPrompt = new InputElement(GameInput.Key.Back, focusGroup, "Back");
-            _acceptPrompt = new InputElement(GameInput.Key.Accept, focusGroup, "Accept");
-            _startPrompt = new InputElement(GameInput.Key.Attack1, focusGroup, "Start");
+            _acceptPrompt = new InputElement(GameInput.Key.A, focusGroup, "Accept");
+            _startPrompt = new InputElement(GameInput.Key.Start, focusGroup, "Start");
         }
 
         public override void onShow(object args = null)

@@ -8,8 +8,6 @@ using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.sound;
-using DaldeRio.engineCore.ui.input_events;
-using DaldeRio.engineCore.ui.input_events.events;
 using DaldeRio.engineCore.file;
 using DaldeRio.engineCore.particleSystem;
 
@@ -92,7 +90,7 @@ namespace BrabeVik.ui
         {
             this._disableBack = true;
 
-            this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.Focused;
+            this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             briefingSlab                    = NewDeco(0, 0, "ui/UI_PrimaryXML", "BriefingSlab", 0.01f);
             briefingSlab.layer              = 0.5f;
@@ -196,7 +194,7 @@ namespace BrabeVik.ui
             GameData.ui.RetrieveScreen(UI.MenuScreen.HowToPlay_3).focusGroup.SpecifiedController = this.focusGroup.SpecifiedController;
             GameData.ui.RetrieveScreen(UI.MenuScreen.HowToPlay_4).focusGroup.SpecifiedController = this.focusGroup.SpecifiedController;
 
-            GameData.ui.ShowScreen(BrabeVik.ui.UI.MenuScreen.Story, this.levelData);
+            GameData.ui.ShowScreen(BrabeVik.UI.MenuScreen.Story, this.levelData);
 
             // Cleared so a later show without level data does not reuse this level.
             this.levelData = null;
@@ -212,9 +210,9 @@ namespace BrabeVik.ui
 
             // First story level allows no upgrades, so focus is locked onto the start button.
             if (!GameData.NewGamePlus && GameData.CurrentLevel == 0)
-                this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.Locked;
+                this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
             else
-                this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.Focused;
+                this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             if (this.focusGroup.SpecifiedController == null)
                 this.focusGroup.SpecifiedController = GameInput.PrimaryInput;

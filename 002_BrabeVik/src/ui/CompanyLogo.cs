@@ -27,7 +27,7 @@ namespace BrabeVik.ui
             _disableBack = true;
 			_disposeOnClear = true;
 
-			focusGroup.CurrentControlMode = FocusGroup.ControlMode.Linear;
+			focusGroup.CurrentControlMode = FocusGroup.ControlMode.ANY;
 
             logo = NewDeco(0, 0, "ui/companyLogo");
             // Centres the logo in the base resolution using its render size.
@@ -57,7 +57,7 @@ namespace BrabeVik.ui
             logo.renderObject.color = newTint;
 
             // Enter, S or Space skips the logo at any time.
-            if (time >= totalTime || GameInput.anyPlayerPressed(GameInput.Key.Enter) || GameInput.anyPlayerPressed(GameInput.Key.S) || GameInput.anyPlayerPressed(GameInput.Key.Space))
+            if (time >= totalTime || GameInput.anyPlayerPressed(GameInput.Key.Start) || GameInput.anyPlayerPressed(GameInput.Key.RightTrigger) || GameInput.anyPlayerPressed(GameInput.Key.HatUp))
                 nextScreen();
             // Time advances after the check, so the frame at totalTime still draws its tint before
             // moving on.

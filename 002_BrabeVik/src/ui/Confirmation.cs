@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.draw;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.utils;
@@ -34,7 +33,7 @@ namespace BrabeVik.ui {
 
         public Confirmation()
             : base(1, 2) {
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.Select;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             // Back is disabled so the popup closes only through Yes or No.
             _useSnapshot = true;

@@ -6,7 +6,6 @@ using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.utils;
 using BrabeVik.objects;
 using BrabeVik.ui.elements;
-using BrabeVik.world;
 
 namespace BrabeVik.ui {
     public class ControllerSetup : BasicMenu {
@@ -19,7 +18,7 @@ namespace BrabeVik.ui {
             : base() {
             entities.Add(_backPrompt);
 
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.Select;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             for (int i = 0; i < 4; i++) {
                 // Slot numbers are one-based, 1 to 4.

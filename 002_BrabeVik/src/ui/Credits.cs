@@ -37,7 +37,7 @@ namespace BrabeVik.ui
             : base(0)
         {
             _useBg = false;
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.Single;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.PRIMARY_ONLY;
 
             entities.Add(_backPrompt);
             data = DaldeRio.engineCore.utils.AssetLoader.Load<CreditsData>("credits_data", AssetLoader.ContentType.Engine);

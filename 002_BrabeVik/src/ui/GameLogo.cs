@@ -45,18 +45,18 @@ namespace BrabeVik.ui
 
             _disableBack = true;
             _disposeOnClear = true;
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.Single;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.PRIMARY_ONLY;
 
             logo = NewDeco(0, 0, "ui/gameLogo", null);
-            logo.X = (UIFRAME.Width - logo.renderObject.renderRect.Width) / 2;
-            logo.Y = (UIFRAME.Height - logo.renderObject.renderRect.Height) / 2;
+            logo.X = (GameData.UIFRAME.Width - logo.renderObject.renderRect.Width) / 2;
+            logo.Y = (GameData.UIFRAME.Height - logo.renderObject.renderRect.Height) / 2;
             logo.renderObject.color = Color.Transparent;
             logo.renderObject.layerOffset = 0.2f;
 
             title = NewDeco(0, 0, "ui/gameLogo_text", null);
-            title.X = (UIFRAME.Width - title.renderObject.renderRect.Width) / 2;
+            title.X = (GameData.UIFRAME.Width - title.renderObject.renderRect.Width) / 2;
             // Places the title 197 pixels above the vertical centre used for the logo.
-            title.Y = (UIFRAME.Height - title.renderObject.renderRect.Height) / 2 - 100 - 97;
+            title.Y = (GameData.UIFRAME.Height - title.renderObject.renderRect.Height) / 2 - 100 - 97;
             title.renderObject.color = Color.Transparent;
 
             actionLeft = NewTextObject("Press", "font/Menu_20pt", 0, 0);
@@ -69,9 +69,9 @@ namespace BrabeVik.ui
 
             // All prompt parts share one baseline 25 pixels above the frame bottom, each centred
             // on it by its own height.
-            actionLeft.Y = actionMiddle.Y = actionRight.Y = UIFRAME.Bottom - 25 - (actionLeft.Height / 2);
-            actionIcon0.Y = UIFRAME.Bottom - 25 - (actionIcon0.renderObject.renderRect.Height / 2);
-            actionIcon1.Y = UIFRAME.Bottom - 25 - (actionIcon1.renderObject.renderRect.Height / 2);
+            actionLeft.Y = actionMiddle.Y = actionRight.Y = GameData.UIFRAME.Bottom - 25 - (actionLeft.Height / 2);
+            actionIcon0.Y = GameData.UIFRAME.Bottom - 25 - (actionIcon0.renderObject.renderRect.Height / 2);
+            actionIcon1.Y = GameData.UIFRAME.Bottom - 25 - (actionIcon1.renderObject.renderRect.Height / 2);
             actionLeft.Color = actionMiddle.Color = actionRight.Color = actionIcon0.renderObject.color = actionIcon1.renderObject.color = Color.Transparent;
             if(GameData.XBOX)
                 actionMiddle.Visible = actionIcon1.Visible = false;

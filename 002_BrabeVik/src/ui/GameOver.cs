@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 using DaldeRio.engineCore.input;
 
 using DaldeRio.engineCore.ui;
-using DaldeRio.engineCore.ui.input_events;
 
 using BrabeVik.ui.elements;
 
@@ -37,11 +36,11 @@ namespace BrabeVik.ui
             : base(1u, (uint)2)
         {
             // Locked mode keeps focus from roaming off these two buttons while the overlay is up.
-            this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.Locked;
+            this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             this._bgAlpha = 65;
 
-            YesBtn = NewBasicButton(0, 0, "    Try Again    ", Button.Yes);
+            YesBtn = NewBasicButton(0, 0, "    Try Again    ", Button.Yes, 0u);
 
             // Both buttons sit two thirds down the frame, 50 pixels either side of centre, so the
             // retry button is offset by its own width.
@@ -69,7 +68,7 @@ namespace BrabeVik.ui
         {
             // Retry reopens the briefing with the current level's data, so skill points and
             // upgrades can be changed before replaying.
-            GameData.ui.ShowScreen(BrabeVik.ui.UI.MenuScreen.Briefing, GameData.GetLevelData(GameData.CurrentLevel));
+            GameData.ui.ShowScreen(BrabeVik.UI.MenuScreen.Briefing, GameData.GetLevelData(GameData.CurrentLevel));
 
             // Restarts whatever track was current, since onShow stopped background music.
             SoundManager.playBGM(SoundManager.currentBGM);
@@ -77,7 +76,7 @@ namespace BrabeVik.ui
 
         public void handleNo()
         {
-            GameData.ui.ShowScreen(BrabeVik.ui.UI.MenuScreen.Start, null);
+            GameData.ui.ShowScreen(BrabeVik.UI.MenuScreen.Start, null);
         }
 
         public override void onShow(object args = null)

@@ -6,11 +6,8 @@ using System.Reflection;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.input;
-using DaldeRio.engineCore.graphics;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.file;
-using DaldeRio.engineCore.wrappers;
-using DaldeRio.engineCore.network;
 
 namespace BrabeVik.ui
 {
@@ -44,7 +41,7 @@ namespace BrabeVik.ui
         {
             _disableBack = true;
             _useSnapshot = true;
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.MenuOnly;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             #region Learn to play
             tutorialPopup = NewDeco(0, 0, "ui/UI_TutorialXML", "TutorialPopup");
@@ -73,7 +70,7 @@ namespace BrabeVik.ui
 
             // The Accept prompt is pinned to the left of the right arrow; its width is only known
             // after the label is set, so X is computed from Width.
-            NextPrompt = new InputElement(GameInput.Key.Accept, focusGroup, "Next");
+            NextPrompt = new InputElement(GameInput.Key.A, focusGroup, "Next");
             NextPrompt.Position = BrabeVik.ui.elements.InputElement.LabelPosition.Left;
             NextPrompt.X = RightArrow.X - NextPrompt.Width - 5;
             NextPrompt.Y = RightArrow.Y + RightArrow.renderObject.renderRect.Height*.5f - NextPrompt.halfHeight;
@@ -88,7 +85,7 @@ namespace BrabeVik.ui
             BackPrompt.update();
             entities.Add(BackPrompt);
 
-            StartPrompt = new InputElement(GameInput.Key.Attack1, focusGroup, "Begin");
+            StartPrompt = new InputElement(GameInput.Key.Start, focusGroup, "Begin");
             // Right-aligned so the prompt's right edge sits 665 pixels into the popup, whatever
             // the label width.
             StartPrompt.X = tutorialPopup.X + 665 - StartPrompt.Width;
@@ -141,14 +138,14 @@ namespace BrabeVik.ui
                 return;
             }
 
-            else if ((focusGroup.InputPressed(GameInput.Key.Right) || focusGroup.InputPressed(GameInput.Key.Accept))
+            else if ((focusGroup.InputPressed(GameInput.Key.Right) || focusGroup.InputPressed(GameInput.Key.A))
                 && CurrentPage < LastPage)
             {
                 NEXTPAGE();
                 return;
             }
 
-            else if ((focusGroup.InputPressed(GameInput.Key.Accept) || focusGroup.InputPressed(GameInput.Key.Attack1))
+            else if ((focusGroup.InputPressed(GameInput.Key.A) || focusGroup.InputPressed(GameInput.Key.Start))
                 && CurrentPage == LastPage)
             {
                 // A new game goes straight into play; otherwise the tutorial was opened from pause
@@ -183,7 +180,7 @@ namespace BrabeVik.ui
             EngineCore.DoMode(EngineCore.EngineMode.Game);
             FileManager.Save();
 
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.MenuOnly;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using Xml = System.Xml;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
-using DaldeRio.engineCore.ui.elements;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.sound;
 

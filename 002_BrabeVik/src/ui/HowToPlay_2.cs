@@ -4,11 +4,9 @@ using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.particleSystem;
-using DaldeRio.engineCore.geometry;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.sound;
 
-using BrabeVik.scene;
 using BrabeVik.ui.elements;
 using BrabeVik.effects;
 using BrabeVik.objects;

@@ -1,4 +1,3 @@
-using BrabeVik.objects.bullets;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.input;

@@ -5,9 +5,7 @@ using dataClasses.levelStructure;
 
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.ai;
 using DaldeRio.engineCore.ui;
-using DaldeRio.engineCore.ui.transitions;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
 
@@ -22,7 +20,7 @@ namespace BrabeVik.ui {
 			ContentType = DaldeRio.engineCore.utils.AssetLoader.ContentType.JSON;
             
 			// Only registered controls move focus here.
-			focusGroup.CurrentControlMode	= FocusGroup.ControlMode.REGISTERED_CONTROLS;
+			focusGroup.CurrentControlMode	= FocusGroup.ControlMode.ANY;
 			Font	= "font/Menu_30pt";
 			// Blank until the cutscene data supplies text.
 			Text	= "";

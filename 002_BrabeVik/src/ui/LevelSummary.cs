@@ -7,10 +7,7 @@ using DaldeRio;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.ui;
-using DaldeRio.engineCore.ui.elements;
-using DaldeRio.engineCore.ui.structure;
 using DaldeRio.engineCore.utils;
-using DaldeRio.engineCore.settings;
 using dataClasses;
 using dataClasses.levelStructure;
 using System.Xml.Serialization;
@@ -37,7 +34,7 @@ namespace BrabeVik.ui {
 				_playerIncrementScore		= new float[4];
 
 				focusGroup.SpecifiedController	= GameInput.PrimaryInput;
-				focusGroup.CurrentControlMode	= FocusGroup.ControlMode.Specified;
+				focusGroup.CurrentControlMode	= FocusGroup.ControlMode.SPECIFIED;
 
 				_menuTitle						= NewTextObject("", "font/Menu_30pt");
 				_totalScore_Left				= NewTextObject("Total Score: ", "font/Menu_24pt");
@@ -168,7 +165,7 @@ namespace BrabeVik.ui {
 			DaldeRio.engineCore.EngineCore.doSnapshot();
 			// The confirmation screen invokes ReplayYES by reflection, so renaming that method
 			// breaks replay.
-			DaldeRio.engineCore.GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new { text = "REPLAY LEVEL", method = this.GetType().GetMethod("ReplayYES"), target = this, _params = new Object[]{} }, false);
+			DaldeRio.engineCore.GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new { title = "REPLAY LEVEL", method = this.GetType().GetMethod("ReplayYES"), obj = this, param = new Object[]{} }, false);
 		}
 
 		public override void update() {

@@ -3,7 +3,6 @@ using DaldeRio.engineCore;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.ui;
-using DaldeRio.engineCore.v2.primitives;
 
 namespace BrabeVik.ui
 {
@@ -112,7 +111,7 @@ namespace BrabeVik.ui
                 _leftArrow.Visible = true;
                 _rightArrow.Visible = true;
 
-                if (focusGroup.InputPressed(GameInput.Key.MENULEFT))
+                if (focusGroup.InputPressed(GameInput.Key.Left))
                 {
                     // Wraps from the first entry to the last, e.g. with 2 entries index 0 becomes
                     // 1.
@@ -124,7 +123,7 @@ namespace BrabeVik.ui
                     ShowGameData();
                 }
 
-                if (focusGroup.InputPressed(GameInput.Key.MENURIGHT))
+                if (focusGroup.InputPressed(GameInput.Key.Right))
                 {
                     // Wraps from the last entry back to 0.
                     if (_currentGame == _gameData.Length - 1)

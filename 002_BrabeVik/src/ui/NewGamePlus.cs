@@ -52,7 +52,7 @@ namespace BrabeVik.ui
             aContinue.Y = bg.Y + bg.renderObject.renderRect.Height - aContinue.Height - 25;
 
             entities.Add(aContinue);
-            focusGroup.CurrentControlMode = DaldeRio.engineCore.ui.FocusGroup.ControlMode.Navigation;
+            focusGroup.CurrentControlMode = DaldeRio.engineCore.ui.FocusGroup.ControlMode.PRIMARY_ONLY;
         }
 
         public override void update()

@@ -31,7 +31,7 @@ namespace BrabeVik.ui
             entities.Add(_backPrompt);
             entities.Add(_acceptPrompt);
 
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.MenuOnly;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             NewTextObject("Music", "font/Menu_24pt", 350, 225);
             NewTextObject("Sound", "font/Menu_24pt", 350, 300);

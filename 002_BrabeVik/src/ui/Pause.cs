@@ -35,12 +35,12 @@ namespace BrabeVik.ui
         TextButton _menu;
         TextButton _quit;
 
-        public Pause() : base((uint)UI.MenuScreen.Pause)
+        public Pause() : base(6)
         {
 
             // Only the specified controller drives this menu, and sub-screens inherit that
             // controller below.
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.Specified;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
             _useSnapshot = true;
             _disableBack = true;
 
@@ -94,7 +94,7 @@ namespace BrabeVik.ui
 
         public void handleResume()
         {
-            EngineCore.DoMode(EngineCore.EngineMode.Running);
+            EngineCore.DoMode(EngineCore.EngineMode.Game);
         }
 
         public void handleHowToPlay()
@@ -115,10 +115,10 @@ namespace BrabeVik.ui
             // briefing for the current level.
             GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new
             {
-                Text = "RESTART MISSION",
-                Method = GameData.ui.GetType().GetMethod("ShowScreen"),
-                Parent = GameData.ui,
-                Args = new object[] {
+                title = "RESTART MISSION",
+                method = GameData.ui.GetType().GetMethod("ShowScreen"),
+                obj = GameData.ui,
+                param = new object[] {
                     UI.MenuScreen.Briefing,
                     GameData.GetLevelData(GameData.CurrentLevel),
                     false
@@ -136,10 +136,10 @@ namespace BrabeVik.ui
         {
             GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new
             {
-                Text = "EXIT TO MAIN MENU",
-                Method = GameData.ui.GetType().GetMethod("ShowScreen"),
-                Parent = GameData.ui,
-                Args = new object[] {
+                title = "EXIT TO MAIN MENU",
+                method = GameData.ui.GetType().GetMethod("ShowScreen"),
+                obj = GameData.ui,
+                param = new object[] {
                     UI.MenuScreen.Start,
                     null,
                     false
@@ -152,9 +152,9 @@ namespace BrabeVik.ui
             // No Args are passed, so Exit is invoked without parameters.
             GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new
             {
-                Text = "EXIT GAME",
-                Method = GameData.engine.GetType().GetMethod("Exit"),
-                Parent = GameData.engine
+                title = "EXIT GAME",
+                method = GameData.engine.GetType().GetMethod("Exit"),
+                obj = GameData.engine
             });
         }
     }

@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore;
-using DaldeRio.engineCore.graphics;
-using DaldeRio.engineCore.graphics.data;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.ui;
@@ -35,7 +33,7 @@ namespace BrabeVik.ui
             _menuTitle.Text = "";
 
             _disableBack = true;
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPRIAL_MULTI_TEAM_CONFIG;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.ANY;
 
             entities.Add(_backPrompt);
             for (int i = 0; i < 4; i++)
@@ -115,13 +113,13 @@ namespace BrabeVik.ui
             for (int i = 0; i < 4; i++)
                 slots[i].Player = PlayerStatus.Players[i];
 
-            if (PlayerStatus.TotalPlayers != 0 && focusGroup.InputPressed(GameInput.Key.CONFIRM))
+            if (PlayerStatus.TotalPlayers != 0 && focusGroup.InputPressed(GameInput.Key.Start))
             {
                 // Briefing takes input only from the first joined player's device.
                 GameData.ui.RetrieveScreen(UI.MenuScreen.Briefing).focusGroup.SpecifiedController = PlayerStatus.PrimaryPlayer.Input;
                 GameData.ui.ShowScreen(UI.MenuScreen.Briefing, GameData.GetLevelData(GameData.CurrentLevel));
             }
-            if (_backPrompt.Visible && GameInput.anyPlayerPressed(GameInput.Key.EXIT))
+            if (_backPrompt.Visible && GameInput.anyPlayerPressed(GameInput.Key.B))
                 DaldeRio.engineCore.GameData.ui.ShowScreen(UI.MenuScreen.Start);
 
             actionLeft.Visible = actionIcon0.Visible = actionRight.Visible = PlayerStatus.TotalPlayers != 0;

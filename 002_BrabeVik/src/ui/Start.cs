@@ -264,11 +264,11 @@ namespace BrabeVik.ui
             if (!GameData.NewGame)
             {
                 EngineCore.doSnapshot();
-                GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new g<string, MethodInfo, UIWorld, object[]>(
-                                "YOUR SAVE FILE WILL BE ERASED",
-                                GameData.ui.GetType().GetMethod("ShowScreen"),
-                                GameData.ui,
-                                new object[] { UI.MenuScreen.PlayersSelect, true, false }));
+                GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new {
+                                title = "YOUR SAVE FILE WILL BE ERASED",
+                                method = GameData.ui.GetType().GetMethod("ShowScreen"),
+                                obj = GameData.ui,
+                                param = new object[] { UI.MenuScreen.PlayersSelect, true, false } });
             }
             else
                 GameData.ui.ShowScreen(UI.MenuScreen.PlayersSelect);

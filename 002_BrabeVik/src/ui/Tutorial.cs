@@ -48,7 +48,7 @@ namespace BrabeVik.ui
             _disableBack = true;
             _useSnapshot = true;
 
-            focusGroup.CurrentControlMode = FocusGroup.ControlMode.PLAYER_ONLY;
+            focusGroup.CurrentControlMode = FocusGroup.ControlMode.PRIMARY_ONLY;
 
 
             // INTITIALIZE ELEMENTS
@@ -115,7 +115,7 @@ namespace BrabeVik.ui
             BackPrompt.layer = 0.1f;
             entities.Add(BackPrompt);
 
-            StartPrompt = new InputElement(GameInput.Key.Confirm, focusGroup, "Begin", 0, 0);
+            StartPrompt = new InputElement(GameInput.Key.A, focusGroup, "Begin", 0, 0);
             // The right edge of "Begin" lines up at 665 from the popup, 30 past where the right
             // arrow starts at 635.
             StartPrompt.X = tutorialPopup.X + 665 - StartPrompt.Width;
@@ -155,20 +155,20 @@ namespace BrabeVik.ui
             // The branches are exclusive, so one press moves at most one page. Start advances on
             // page 0 and only finishes on the last page, so a single Start press cannot skip the
             // whole tutorial.
-            if ((focusGroup.InputPressed(GameInput.Key.MenuLeft) || focusGroup.InputPressed(GameInput.Key.Back)) && CurrentPage != 0)
+            if ((focusGroup.InputPressed(GameInput.Key.Left) || focusGroup.InputPressed(GameInput.Key.Back)) && CurrentPage != 0)
             {
                 ShowPage(CurrentPage - 1);
             }
-            else if ((focusGroup.InputPressed(GameInput.Key.MenuRight) || focusGroup.InputPressed(GameInput.Key.Start)) && CurrentPage < LastPage)
+            else if ((focusGroup.InputPressed(GameInput.Key.Right) || focusGroup.InputPressed(GameInput.Key.Start)) && CurrentPage < LastPage)
             {
                 ShowPage(CurrentPage + 1);
             }
-            else if ((focusGroup.InputPressed(GameInput.Key.Start) || focusGroup.InputPressed(GameInput.Key.Confirm)) && CurrentPage == LastPage)
+            else if ((focusGroup.InputPressed(GameInput.Key.Start) || focusGroup.InputPressed(GameInput.Key.A)) && CurrentPage == LastPage)
             {
                 // The flag must be cleared before saving so the save records that the game has
                 // been started.
                 GameData.SetData("NewGame", false);
-                EngineCore.DoMode(EngineCore.EngineMode.main_menu);
+                EngineCore.DoMode(EngineCore.EngineMode.Menu);
 
                 DaldeRio.engineCore.file.FileManager.Save();
             }

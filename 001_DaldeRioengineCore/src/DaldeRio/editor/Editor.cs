@@ -8,16 +8,10 @@ using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.physics;
 using DaldeRio.engineCore.utils;
-using InputOptions = DaldeRio.engineCore.input.GameInput.InputOptions;
 
 using level_data = dataClasses.levelStructure;
-using entity_data = dataClasses.entityData;
-using DaldeRio.game.objects;
-using DaldeRio.game.scripts;
 using Microsoft.Xna.Framework.GamerServices;
-using DaldeRio.game.gameboard;
 
 namespace DaldeRio.editor
 {

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using dataClasses.levelStructure;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.graphics;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.utils;
@@ -75,6 +75,104 @@ namespace BrabeVik.objects.bosses
         protected Enemy.SpawnParameters enemyInvaderParameters;
 
         private PositionalSound DeathSound;
+
+        public Boss1()
+            : base(DaldeRio.engineCore.GameData.ACTIVEAREA.Center.X, -300)
+        {
+            ContentType = AssetLoader.ContentType.XML;
+
+            _ai = new BrabeVik.ai.EnemyAI(GameData.ColorRef[0], GameData.ColorRef, this, null);
+
+            type = "BOSS";
+            setHitbox(1, 185, 0, 0);
+
+            // Scales boss HP by player count, and higher again in NewGamePlus, as Boss2 does.
+            float difMod = 1;
+            switch (PlayerStatus.TotalPlayers)
+            {
+                case 1: default: difMod = GameData.NewGamePlus ? 6 : 1; break;
+                case 2: difMod = GameData.NewGamePlus ? 4 : 1.5f; break;
+                case 3: difMod = GameData.NewGamePlus ? 5.2f : 2.5f; break;
+                case 4: difMod = GameData.NewGamePlus ? 6 : 2.5f; break;
+            }
+
+            initialHP = HP = (int)(250 * difMod);
+            _ai.HitValue = initialHP * 100;
+
+            HitAreas = new List<HitArea>();
+
+            // The boss origin is the middle of its body: left pieces end at X, right pieces start
+            // there. Phase-one pieces cover the phase-two pieces until phase two moves them out.
+            Top = newPiece("top", 0.0003f);
+            Top.X = -Top.renderRect.Width / 2;
+            Top.Y = -Top.renderRect.Height;
+            Phase1_Left = newPiece("phase1L", 0.0001f);
+            Phase1_Left.X = -Phase1_Left.renderRect.Width;
+            Phase1_Right = newPiece("phase1R", 0.0001f);
+            Phase2_Left = newPiece("phase2L", 0.0002f);
+            Phase2_Left.X = -Phase2_Left.renderRect.Width;
+            Phase2_Right = newPiece("phase2R", 0.0002f);
+            Phase3 = newPiece("phase3", 0.0003f);
+            Phase3.X = -Phase3.renderRect.Width / 2;
+
+            explosion = BrabeVik.effects.ParticleDatabase.enemyExplosion();
+
+            bombRed = new[] { 0 };
+            bombBlue = new[] { 1 };
+            bombRedBlue = new[] { 0, 1 };
+            bombANY = new[] { 0, 1, 2, 3 };
+
+            // Bombs drop from 20 points along the underside of the body, left to right.
+            Phase1_spawnPoints = new Vector2[20];
+            for (int i = 0; i < Phase1_spawnPoints.Length; i++)
+                Phase1_spawnPoints[i] = new Vector2(-190 + i * 20, 150);
+
+            // Escorts appear at 11 points across the screen, 100 px apart.
+            Phase2_spawnPoints = new Vector2[11];
+            for (int i = 0; i < Phase2_spawnPoints.Length; i++)
+                Phase2_spawnPoints[i] = new Vector2(-500 + i * 100, 0);
+
+            bombData = newSpawnData(Enemy.EnemyType.Bomb);
+            bombParameters = new SpawnParameters(bombData);
+            enemyStraightData = newSpawnData(Enemy.EnemyType.StraightDown);
+            enemyStraightParameters = new SpawnParameters(enemyStraightData);
+            enemySineData = newSpawnData(Enemy.EnemyType.Sine);
+            enemySineParameters = new SpawnParameters(enemySineData);
+            enemyInvaderData = newSpawnData(Enemy.EnemyType.SpaceInvader);
+            enemyInvaderParameters = new SpawnParameters(enemyInvaderData);
+
+            // First throws if no active world is a Level, so the boss can only be built while a
+            // level is running.
+            Level level = EngineCore.activeWorlds.First(f => f is Level) as Level;
+            level.EnemyAdded();
+        }
+
+        private RenderObject newPiece(string key, float layerOffset)
+        {
+            RenderObject piece = new RenderObject(this) { layerOffset = layerOffset };
+            piece.useSpriteSheet(SpriteSheet.getSpriteSheet("enemies/boss1/Boss1XML", key, AssetLoader.ContentType.XML));
+            return piece;
+        }
+
+        /// <summary>
+        /// Spawn data for one enemy type in any colour, placed by spawnEnemy.
+        /// </summary>
+        private static SpawnData newSpawnData(Enemy.EnemyType type)
+        {
+            SpawnData data = new SpawnData()
+            {
+                TypePool = new int[] { (int)type },
+                LevelPool = new uint[] { 0 },
+                LoadoutPool = new int[] { 0 },
+                ColorPool = new int[] { 0, 1, 2, 3 },
+                MinX = 0,
+                MaxX = 0,
+                MinY = 0,
+                MaxY = 0,
+            };
+            data.PathPool = BrabeVik.editor.Game3Editor.getPathFromData(data);
+            return data;
+        }
 
         public override void render()
         {
@@ -337,7 +435,7 @@ namespace BrabeVik.objects.bosses
 
             t += GameData.elapsedTime;
 
-            moveBy(velocity.X, velocity.Y, null, false);
+            moveBy(velocity.X, velocity.Y, (string)null, false);
 
             // If the boss reaches the player line, it removes itself and deals damage large enough
             // to end the run.

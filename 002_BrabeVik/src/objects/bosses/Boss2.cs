@@ -8,19 +8,15 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.occuluders;
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.utils;
 using BrabeVik.ai;
 using BrabeVik.editor;
 using BrabeVik.effects;
-using BrabeVik.weaponSystem;
 using DaldeRio.engineCore;
 using dataClasses.levelStructure;
-using DaldeRio.engineCore.lighting;
 
 namespace BrabeVik.objects.bosses
 {
@@ -550,7 +546,7 @@ namespace BrabeVik.objects.bosses
 
             // t advances after the phase logic, so sway values use the previous frame's time.
             t += GameData.elapsedTime;
-            moveBy(velocity.X, velocity.Y);
+            moveBy(velocity.X, velocity.Y, (string)null);
             layer = 0.01f;
         }
 
@@ -685,7 +681,7 @@ namespace BrabeVik.objects.bosses
                 destroyFist(false, Left);
                 Laser.useSpriteSheet(SpriteSheet.getSpriteSheet("enemies/boss2/bossBeamXML", "BOSS2_BEAM_FIZZLE", AssetLoader.ContentType.Xna));
             }
-            else if (hitArea.bottom >= BrabeVik.objects.GameData.playerHitY)
+            else if (hitArea.bottom >= BrabeVik.GameData.playerHitY)
             {
                 PlayerStatus.ReceiveDamage(1);
                 destroyFist(true, Left);

@@ -7,18 +7,15 @@ using Microsoft.Xna.Framework.Graphics;
 
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
-using DaldeRio.engineCore.handlers;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.objects.shape;
 
 using DaldeRio.engineCore.sound;
 using DaldeRio.engineCore.utils;
-using DaldeRio.engineCore.utils.collisionEngine;
 
 using BrabeVik.ai;
 using BrabeVik.editor;
 using BrabeVik.effects;
-using BrabeVik.handlers;
+using dataClasses.levelStructure;
 
 namespace BrabeVik.objects.bosses {
 	public class Boss3 : Enemy {
@@ -728,7 +725,7 @@ namespace BrabeVik.objects.bosses {
 			}
 
 			t += GameData.elapsedTime;
-			this.moveBy(velocity.X, velocity.Y);
+			this.moveBy(velocity.X, velocity.Y, (string)null);
 		}
 
 		protected void finalPhase() {
@@ -1074,7 +1071,7 @@ namespace BrabeVik.objects.bosses {
 				this.bombParameters.ColorPool = new int[] { spawnColor };
 
 				for(i = 1, j = 1; j <= outscale; i++, j++) {
-					Entity en = Enemy.GenerateEnemy(this.bombParameters);
+					Enemy en = Enemy.GenerateEnemy(this.bombParameters);
 					(en.AI as BombAI).vx = i * spinRate - spinRate * outscale / 2.0f;
 					world.add(en);
 					activeBombs.Add(en);

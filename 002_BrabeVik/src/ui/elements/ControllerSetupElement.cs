@@ -72,7 +72,7 @@ namespace BrabeVik.ui.elements
             // joins.
             _wait = wait;
 
-            _focusGroup.CurrentControlMode = FocusGroup.ControlMode.HorizontalAndVertical;
+            _focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             if (!_wait)
                 base.renderObject.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", "TowerBackground_Inactive", ContentType));
@@ -147,11 +147,11 @@ namespace BrabeVik.ui.elements
             {
                 // Both the plain and the Squid-prefixed direction keys cycle the fire mode.
                 if (_focusGroup.InputPressed(GameInput.Key.Left)
-                    || _focusGroup.InputPressed(GameInput.Key.SquidLeft))
+                    || _focusGroup.InputPressed(GameInput.Key.HatLeft))
                     _player.PrevFireMode();
 
                 if (_focusGroup.InputPressed(GameInput.Key.Right)
-                    || _focusGroup.InputPressed(GameInput.Key.SquidRight))
+                    || _focusGroup.InputPressed(GameInput.Key.HatRight))
                     _player.NextFireMode();
             }
             

@@ -205,9 +205,9 @@ namespace BrabeVik.ui.elements
 
             if (Focus)
             {
-                if (Group.InputPressed(GameInput.Key.MENU_LEFT))
+                if (Group.InputPressed(GameInput.Key.Left))
                     HandleDecrease();
-                if (Group.InputPressed(GameInput.Key.MENU_RIGHT))
+                if (Group.InputPressed(GameInput.Key.Right))
                     HandleIncrease();
             }
         }

@@ -60,28 +60,28 @@ namespace BrabeVik.ui.elements
             else switch (_ref.CurrentControlMode)
                 {
                     // Mixed mode shows both icons, keyboard first and then gamepad.
-                    case FocusGroup.ControlMode.Mixed:
+                    case FocusGroup.ControlMode.ANY:
                         _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][0]));
                         _altInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][1]));
                         break;
-                    case FocusGroup.ControlMode.Controller:
+                    case FocusGroup.ControlMode.SPECIFIED:
                         // With no controller assigned to the group, the game's primary input
                         // decides which icon is shown.
                         if (_ref.SpecifiedController == null)
                         {
-                            if (GameInput.PrimaryInput.InputType == GameInput.InputType.Keyboard)
+                            if (GameInput.PrimaryInput.InputType == GameInput.InputType.KEYBOARD)
                                 _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][0]));
                             else _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][1]));
                         }
                         else {
-                            if (_ref.SpecifiedController.InputType == GameInput.InputType.Keyboard)
+                            if (_ref.SpecifiedController.InputType == GameInput.InputType.KEYBOARD)
                                 _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][0]));
                             else _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][1]));
                         }
                         _altInput.useSpriteSheet(null);
                         break;
-                    case FocusGroup.ControlMode.KeyBoard:
-                        if (GameInput.PrimaryInput.InputType == GameInput.InputType.Keyboard)
+                    case FocusGroup.ControlMode.PRIMARY_ONLY:
+                        if (GameInput.PrimaryInput.InputType == GameInput.InputType.KEYBOARD)
                             _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][0]));
                         else _primeInput.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", Guide[_key][1]));
                         _altInput.useSpriteSheet(null);
@@ -134,9 +134,9 @@ namespace BrabeVik.ui.elements
         private static void InitializeGuide()
         {
             Guide = new Dictionary<GameInput.Key, string[]>();
-            Guide.Add(GameInput.Key.Action1, new string[] { "ZButton", "AButtonGraphic" });
-            Guide.Add(GameInput.Key.Return, new string[] { "XButton", "BButtonGraphic" });
-            Guide.Add(GameInput.Key.Enter, new string[] { "EnterButton", "StartButtonGraphic" });
+            Guide.Add(GameInput.Key.A, new string[] { "ZButton", "AButtonGraphic" });
+            Guide.Add(GameInput.Key.Back, new string[] { "XButton", "BButtonGraphic" });
+            Guide.Add(GameInput.Key.Start, new string[] { "EnterButton", "StartButtonGraphic" });
         }
     }
 }

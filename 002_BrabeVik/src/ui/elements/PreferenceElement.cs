@@ -12,7 +12,7 @@ namespace BrabeVik.ui.elements
         private RenderObject _leftArrow;
         private RenderObject _rightArrow;
 
-        public PreferenceElement(): base(0, 0)
+        public PreferenceElement(): base(0, 0, Microsoft.Xna.Framework.Rectangle.Empty)
         {
             renderObject.useSpriteSheet(SpriteSheet.getSpriteSheet("ui/UI_PrimaryXML", "SelectPreferenceText", ContentType));
 

@@ -6,11 +6,9 @@ using DaldeRio.engineCore.ui;
 using DaldeRio.engineCore.objects;
 using DaldeRio.engineCore.utils;
 
-using DaldeRio.engineCore.ui.input_events;
 
 using BrabeVik.ui;
 using DaldeRio.engineCore.input;
-using DaldeRio.engineCore.ui.input_events.events;
 
 namespace BrabeVik.ui.elements
 {

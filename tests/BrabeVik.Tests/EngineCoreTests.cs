@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using DaldeRio.engineCore;
+using DaldeRio.engineCore.core;
+using DaldeRio.engineCore.mask;
+using DaldeRio.engineCore.objects;
+using DaldeRio.engineCore.utils.tweens;
+using Xunit;
+
+namespace BrabeVik.Tests
+{
+    /// <summary>
+    /// The engine's own rules: worlds holding entities, tweens, alarms and masks.
+    /// </summary>
+        public class EngineCoreTests
+    {
+        class Counter : Entity
+        {
+            public int updates, addedCalls, removedCalls;
+            public override void update() { updates++; base.update(); }
+            public override void added() { addedCalls++; }
+            public override void removed() { removedCalls++; base.removed(); }
+        }
+
+        [Fact]
+        public void WorldAppliesQueuedAddsAndRemovesAndUpdatesActiveEntities()
+        {
+            World world = new World();
+            Counter a = new Counter { type = "ENEMY" }, b = new Counter { type = "ENEMY" };
+            world.add(a);
+            world.add(b);
+            Assert.Equal(0u, world.count);
+
+            world.preUpdate();
+            Assert.Equal(2u, world.count);
+            Assert.Same(world, a.world);
+            Assert.Equal(new Entity[] { a, b }, world.entities["ENEMY"]);
+            Assert.Equal(1, a.addedCalls);
+
+            b.active = false;
+            world.update();
+            Assert.Equal(1, a.updates);
+            Assert.Equal(0, b.updates);
+
+            world.remove(a);
+            world.update();
+            Assert.Equal(2, a.updates);
+            world.preUpdate();
+            Assert.Null(a.world);
+            Assert.Equal(1, a.removedCalls);
+            Assert.Null(world.entities["ENEMY"][0]);
+            Assert.Same(b, world.nearestToPoint("ENEMY", 0, 0));
+
+            // The freed slot is reused by the next entity of the type.
+            Counter c = new Counter { type = "ENEMY" };
+            world.add(c);
+            world.preUpdate();
+            Assert.Same(c, world.entities["ENEMY"][0]);
+
+            // A removal before the add is applied cancels it.
+            Counter d = new Counter();
+            world.add(d);
+            world.remove(d);
+            world.preUpdate();
+            Assert.Null(d.world);
+            Assert.Equal(0, d.addedCalls);
+
+            world.removeAll();
+            world.updateLists();
+            Assert.Equal(0u, world.count);
+        }
+
+        [Fact]
+        public void WorldHandsRecycledEntitiesOutAgain()
+        {
+            World world = new World();
+            Counter a = (Counter)world.create(typeof(Counter));
+            world.preUpdate();
+            world.recycle(a);
+            world.recycle(a);
+            world.preUpdate();
+            Assert.Null(a.world);
+
+            Assert.Same(a, world.create(typeof(Counter), false));
+            Assert.NotSame(a, world.create(typeof(Counter), false));
+        }
+
+        [Fact]
+        public void EntityTypeChangeMovesItBetweenTypeLists()
+        {
+            World world = new World();
+            Counter a = new Counter { type = "ENEMY_RED" };
+            world.add(a);
+            world.preUpdate();
+            a.type = "ENEMY_BLUE";
+            Assert.Null(world.entities["ENEMY_RED"][0]);
+            Assert.Same(a, world.entities["ENEMY_BLUE"][0]);
+        }
+
+        [Fact]
+        public void TweenReachesItsTargetAndCallsItsCompletionOnce()
+        {
+            GameData.elapsedTime = 100;
+            int completed = 0;
+            Tweener owner = new Tweener();
+            NumTween tween = new NumTween(() => completed++, Tween.ONESHOT);
+            owner.addTween(tween);
+            tween.tween(0, 10, 0.5f);
+
+            owner.update();
+            Assert.Equal(2, tween.value, 3);
+            for (int i = 0; i < 3; i++)
+                owner.update();
+            Assert.Equal(0, completed);
+            owner.update();
+            Assert.Equal(10, tween.value, 3);
+            Assert.Equal(1, completed);
+
+            // A one-shot tween has left its owner.
+            owner.update();
+            Assert.Equal(1, completed);
+        }
+
+        [Fact]
+        public void AlarmFiresAfterItsDelay()
+        {
+            GameData.elapsedTime = 100;
+            int fired = 0, repeated = 0;
+            FP.alarm(0.3, () => fired++, true);
+            FP.alarm(0.2, () => repeated++, false);
+            FP.update();
+            FP.update();
+            Assert.Equal(0, fired);
+            Assert.Equal(1, repeated);
+            FP.update();
+            Assert.Equal(1, fired);
+            for (int i = 0; i < 3; i++)
+                FP.update();
+            Assert.Equal(1, fired);
+            Assert.Equal(3, repeated);
+        }
+
+        static Entity boxAt(float x, float y, uint w, uint h, Mask mask = null)
+        {
+            Entity e = new Entity(x, y) { Width = w, Height = h };
+            if (mask != null)
+                e.mask = mask;
+            return e;
+        }
+
+        [Fact]
+        public void RectangleMasksCollideOnlyWhenTheyOverlap()
+        {
+            Entity a = boxAt(0, 0, 16, 16, new Hitbox(16, 16));
+            Entity b = boxAt(10, 10, 16, 16, new Hitbox(16, 16));
+            Entity touching = boxAt(16, 0, 16, 16, new Hitbox(16, 16));
+            Entity offset = boxAt(20, 0, 16, 16, new Hitbox(10, 16, -10, 0));
+
+            Assert.True(a.mask.collide(b.mask));
+            Assert.False(a.mask.collide(touching.mask));
+            // The other hitbox reaches back 10 pixels from its entity.
+            Assert.True(a.mask.collide(offset.mask));
+
+            // A plain entity box against a hitbox, through Entity.collide in a world.
+            World world = new World();
+            Entity plain = boxAt(30, 0, 16, 16);
+            plain.type = "SOLID";
+            world.add(plain);
+            world.add(a);
+            world.preUpdate();
+            Assert.Same(plain, a.collide("SOLID", 20, 0));
+            Assert.Null(a.collide("SOLID", 14, 0));
+        }
+
+        [Fact]
+        public void RotatedBoxCollidesByItsTurnedShape()
+        {
+            // A 100x10 bar turned 45 degrees about its corner runs diagonally down-right.
+            RotatableBox turned = new RotatableBox(100, 10);
+            turned.Rotation = MathHelper.PiOver4;
+            Entity bar = boxAt(0, 0, 100, 10, turned);
+            Entity onDiagonal = boxAt(40, 40, 10, 10, new Hitbox(10, 10));
+            Entity offDiagonal = boxAt(60, 5, 10, 10, new Hitbox(10, 10));
+
+            Assert.True(bar.mask.collide(onDiagonal.mask));
+            Assert.False(bar.mask.collide(offDiagonal.mask));
+            Assert.True(onDiagonal.mask.collide(bar.mask));
+
+            Entity crossing = boxAt(70, 0, 100, 10, new RotatableBox(100, 10, 0, 0, 3 * MathHelper.PiOver4));
+            Assert.True(bar.mask.collide(crossing.mask));
+        }
+    }
+}
