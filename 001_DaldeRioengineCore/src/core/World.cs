@@ -69,9 +69,12 @@ namespace DaldeRio.engineCore.core
             }
         }
 
+        /// <summary>
+        /// Queues the entity to be added; null is ignored (Level adds its player slots as they are).
+        /// </summary>
         public Entity add(Entity e)
         {
-            if (!_add.Contains(e))
+            if (e != null && !_add.Contains(e))
                 _add.Add(e);
             return e;
         }

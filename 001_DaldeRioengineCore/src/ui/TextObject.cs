@@ -129,7 +129,8 @@ namespace DaldeRio.engineCore.ui
                     offset = (Width - _lineWidths[i]) / 2f;
                 else if (_align == Alignment.Right)
                     offset = Width - _lineWidths[i];
-                GameData.SPRITEBATCH.DrawString(f, _lines[i], new Vector2((int)(x + offset), (int)(y + i * _lineSpacing)), Color, 0, Vector2.Zero, 1, SpriteEffects.None, layer);
+                // Depths outside 0..1 would be clipped away, so a label set just in front of 0 stays at 0.
+                GameData.SPRITEBATCH.DrawString(f, _lines[i], new Vector2((int)(x + offset), (int)(y + i * _lineSpacing)), Color, 0, Vector2.Zero, 1, SpriteEffects.None, MathHelper.Clamp(layer, 0, 1));
             }
         }
 
