@@ -110,6 +110,11 @@ namespace DaldeRio.engineCore.utils
                 case ContentType.Debug:
                     DEBUG.Unload();
                     break;
+                // These load through the default manager, which holds everything else as well:
+                // unloading them frees nothing of their own.
+                case ContentType.MENU:
+                case ContentType.DYNAMIC_CONTENT:
+                    break;
                 default:
                     CM.Unload();
                     break;
