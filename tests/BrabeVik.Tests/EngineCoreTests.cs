@@ -58,13 +58,16 @@ namespace BrabeVik.Tests
             world.preUpdate();
             Assert.Same(c, world.entities["ENEMY"][0]);
 
-            // A removal before the add is applied cancels it.
-            Counter d = new Counter();
+            // Of an add and a remove in one frame, the later one counts.
+            Counter d = new Counter(), e = new Counter();
             world.add(d);
             world.remove(d);
+            world.remove(e);
+            world.add(e);
             world.preUpdate();
             Assert.Null(d.world);
             Assert.Equal(0, d.addedCalls);
+            Assert.Same(world, e.world);
 
             world.removeAll();
             world.updateLists();

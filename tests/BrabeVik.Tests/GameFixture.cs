@@ -61,9 +61,13 @@ namespace BrabeVik.Tests
         /// <summary>Runs frames until the condition holds, failing after the limit.</summary>
         public void Until(Func<bool> condition, int limit = 600)
         {
-            for (int i = 0; i < limit && !condition(); i++)
+            for (int i = 0; i < limit; i++)
+            {
+                if (condition())
+                    return;
                 Step();
-            Assert.True(condition(), "condition not reached in " + limit + " frames");
+            }
+            Assert.Fail("condition not reached in " + limit + " frames");
         }
 
         /// <summary>Screens shown while booting, in order.</summary>

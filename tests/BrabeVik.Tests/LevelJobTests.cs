@@ -57,5 +57,78 @@ namespace BrabeVik.Tests
             Assert.True(hit, "no ship reached the ground");
             Assert.True(PlayerStatus.HP < 1000, "HP " + PlayerStatus.HP);
         }
+
+        /// <summary>
+        /// Fights the level's boss with blasts of each hit area's own colour, as the players' shots
+        /// reach it, until it is beaten or the frames run out; returns the phases it went through.
+        /// </summary>
+        private List<string> FightBoss(int level, System.Type bossType)
+        {
+            game.StartLevel(level);
+            List<string> phases = new List<string>();
+            Enemy boss = null;
+            bool flashed = false;
+            int rounds = 0;
+            game.Until(() =>
+            {
+                SetHP(1000);
+                if (boss == null)
+                    boss = Enemies.FirstOrDefault(e => e.GetType() == bossType);
+                if (boss == null)
+                    return false;
+                if (rounds == 200)
+                {
+                    // Draws a few frames of the boss with its hit flash.
+                    game.DrawEvery = 1;
+                    game.Frames(3);
+                    game.DrawEvery = 100;
+                }
+                string phase = bossType.GetProperty("CurrentPhase").GetValue(boss).ToString();
+                if (phases.Count == 0 || phases[phases.Count - 1] != phase)
+                    phases.Add(phase);
+                flashed |= (float)bossType.GetField("hitWhite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(boss) > 0;
+                foreach (HitArea area in Level.Instance.entities.Values.SelectMany(l => l).OfType<HitArea>().Distinct().ToList())
+                {
+                    AreaDamage blast = (AreaDamage)Level.Instance.create(typeof(AreaDamage));
+                    blast.color = area.color;
+                    blast.damage = 2;
+                    blast.fromPlayer = 0;
+                    blast.setHitbox((int)area.Width, (int)area.Height);
+                    blast.X = area.X;
+                    blast.Y = area.Y;
+                }
+                game.Frames(5);
+                return boss.world == null || ++rounds == 3000;
+            }, 20000);
+            // Hits flash the boss and score for the player (Boss3's gems and skull take them on
+            // their own counters).
+            Assert.True(flashed);
+            Assert.True(PlayerStatus.Score[0] > 0);
+            return phases;
+        }
+
+        [Fact]
+        public void Boss1TakesDamageThroughItsHitAreasAndChangesPhase()
+        {
+            List<string> phases = FightBoss(9, typeof(Boss1));
+            Assert.Equal(0, Enemies.Count(e => e is Boss1));
+            Assert.Equal(new[] { "None", "One", "Two", "Three" }, phases);
+        }
+
+        [Fact]
+        public void Boss2TakesDamageThroughItsHitAreasAndChangesPhase()
+        {
+            List<string> phases = FightBoss(19, typeof(Boss2));
+            Assert.Contains("LeftFistCycle", phases);
+            Assert.Contains("Bomber", phases);
+        }
+
+        [Fact]
+        public void Boss3TakesDamageThroughItsHitAreasAndChangesPhase()
+        {
+            List<string> phases = FightBoss(29, typeof(Boss3));
+            Assert.Contains("BombR", phases);
+            Assert.Contains("FistFace_Attack", phases);
+        }
     }
 }

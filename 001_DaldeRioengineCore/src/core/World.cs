@@ -71,16 +71,22 @@ namespace DaldeRio.engineCore.core
 
         /// <summary>
         /// Queues the entity to be added; null is ignored (Level adds its player slots as they are).
+        /// The last of an add and a remove in the same frame is the one that counts.
         /// </summary>
         public Entity add(Entity e)
         {
-            if (e != null && !_add.Contains(e))
+            if (e == null)
+                return e;
+            _remove.Remove(e);
+            _recycle.Remove(e);
+            if (!_add.Contains(e))
                 _add.Add(e);
             return e;
         }
 
         public Entity remove(Entity e)
         {
+            _add.Remove(e);
             if (!_remove.Contains(e))
                 _remove.Add(e);
             return e;
@@ -90,8 +96,7 @@ namespace DaldeRio.engineCore.core
         {
             foreach (Entity e in _all)
                 remove(e);
-            foreach (Entity e in _add)
-                remove(e);
+            _add.Clear();
         }
 
         /// <summary>
@@ -136,10 +141,7 @@ namespace DaldeRio.engineCore.core
                 foreach (Entity e in removing)
                 {
                     if (!_all.Remove(e))
-                    {
-                        _add.Remove(e);
                         continue;
-                    }
                     if (e._type != null)
                         unsetEntity(e._type, e);
                     // An entity that moved on to another world keeps its state.
