@@ -27,6 +27,8 @@ namespace BrabeVik.Tests
         {
             SaveHome = Path.Combine(Path.GetTempPath(), "brabevik-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveHome);
+            // As started with --editor, so the level editor can be opened.
+            GameData.EDITOR = true;
             Game = new MainGame();
             Game.IsFixedTimeStep = false;
             Game.RunOneFrame();

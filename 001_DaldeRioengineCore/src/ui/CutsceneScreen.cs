@@ -34,15 +34,16 @@ namespace DaldeRio.engineCore.ui
         private TextObject _textObject;
 
         /// <summary>
-        /// The two flags are the screen's disableBack and disposeOnClear.
+        /// The two flags are the screen's disableBack and useSnapshot (the last frame, dimmed,
+        /// behind the text).
         /// </summary>
-        public CutsceneScreen(Enum nextScreen, string path, bool disableBack, bool disposeOnClear)
+        public CutsceneScreen(Enum nextScreen, string path, bool disableBack, bool useSnapshot)
             : base()
         {
             NextScreen = nextScreen;
             _path = path;
             _disableBack = disableBack;
-            _disposeOnClear = disposeOnClear;
+            _useSnapshot = useSnapshot;
 
             _textObject = NewTextObject("", "font/Menu_30pt");
             _textObject.TextboxWidth = 1000;

@@ -239,7 +239,7 @@ namespace BrabeVik.objects
                     for (int i = 0; i < 4; i++)
                     {
                         if(Players[i] != null)
-                            ReceiveScore(Players[i].index, score/(int)numPlayers);
+                            ReceiveScore(i, score/(int)numPlayers);
                     }
                 }
             }
