@@ -58,6 +58,28 @@ namespace BrabeVik.Tests
             Assert.True(PlayerStatus.HP < 1000, "HP " + PlayerStatus.HP);
         }
 
+        [Fact]
+        public void ABombDestroysTheShipsOnScreenAndTheSupportGunShootsByItself()
+        {
+            game.StartLevel(2);
+            SetHP(1000);
+            PlayerStatus.AvailableBombs = 1;
+            game.Until(() => Enemies.Count(e => e.bottom > 20 && e.bottom < 600) >= 3);
+            Enemy[] onScreen = Enemies.Where(e => e.bottom > 20 && e.bottom < 600 && e.enemyType != Enemy.EnemyType.Graphic).ToArray();
+            game.Press(Keys.Space);
+            Assert.Equal(0, PlayerStatus.AvailableBombs);
+            Assert.All(onScreen, e => Assert.True(e.world == null || e.HP < e.initialHP));
+
+            // The support turret fires homing shots on its own once bought.
+            PlayerStatus.SupportSystem.setLevel(5);
+            game.StartLevel(2);
+            SetHP(1000);
+            PlayerStatus.SupportSystem.setLevel(5);
+            PlayerStatus.Score[0] = 0;
+            game.Until(() => PlayerStatus.Score[0] > 0, 3000);
+            Assert.Contains(Level.Instance.entities.Values.SelectMany(l => l), e => e is SupportProjectile);
+        }
+
         /// <summary>
         /// Fights the level's boss with blasts of each hit area's own colour, as the players' shots
         /// reach it, until it is beaten or the frames run out; returns the phases it went through.

@@ -72,6 +72,17 @@ namespace BrabeVik.Tests
             Assert.Equal(1u, PlayerStatus.TotalPlayers);
             game.Press(Keys.X);
             Assert.Equal(0u, PlayerStatus.TotalPlayers);
+
+            // A pad joins with its own A and leaves with B.
+            GameInput.PlayerGamePad2.A.check = true;
+            GameData.ui.update();
+            GameInput.PlayerGamePad2.A.check = false;
+            Assert.NotNull(PlayerStatus.GetPlayerByInput(GameInput.PlayerGamePad2));
+            GameInput.PlayerGamePad2.B.check = true;
+            GameData.ui.update();
+            GameInput.PlayerGamePad2.B.check = false;
+            Assert.Equal(0u, PlayerStatus.TotalPlayers);
+
             game.Press(Keys.Z);
             game.Press(Keys.Enter);
             Assert.IsType<Briefing>(game.Screen);
