@@ -179,8 +179,8 @@ namespace BrabeVik
             }
 
             // With --editor, F1 in a level opens the level editor over it, and closes it again.
-            bool editorKey = Keyboard.GetState().IsKeyDown(Keys.F1);
-            if (GameData.EDITOR && editorKey && !editorKeyDown && Mode == EngineMode.Game)
+            bool editorKey = GameData.EDITOR && Keyboard.GetState().IsKeyDown(Keys.F1);
+            if (editorKey && !editorKeyDown && Mode == EngineMode.Game)
             {
                 if (GameData.EDITORINSTANCE == null)
                     GameData.EDITORINSTANCE = new BrabeVik.editor.Game3Editor();

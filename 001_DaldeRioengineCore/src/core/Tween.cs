@@ -33,9 +33,6 @@ namespace DaldeRio.engineCore.core
             _ease = ease;
         }
 
-        /// <summary>Eased progress, 0 to 1.</summary>
-        public float scale { get { return _t; } }
-
         public virtual void update()
         {
             _time += (float)(GameData.elapsedTime / 1000.0);
@@ -62,7 +59,6 @@ namespace DaldeRio.engineCore.core
             switch (_type)
             {
                 case LOOPING:
-                    _time = 0;
                     start();
                     break;
                 case ONESHOT:

@@ -16,7 +16,6 @@ namespace DaldeRio.engineCore.mask
             _height = height;
             _x = x;
             _y = y;
-            _check[typeof(Mask)] = new collideDelegate<Mask>(collideMask);
             _check[typeof(Hitbox)] = new collideDelegate<Hitbox>(collideHitbox);
         }
 

@@ -53,9 +53,6 @@ namespace DaldeRio.engineCore.ui
         public string Font { get { return _textObject.Font; } set { _textObject.Font = value; placeText(); } }
         public string Text { get { return _textObject.Text; } set { _textObject.Text = value; placeText(); } }
 
-        /// <summary>Page being shown, or the number of pages once it has ended.</summary>
-        public int Page { get { return _page; } }
-
         public CutsceneData Data
         {
             get

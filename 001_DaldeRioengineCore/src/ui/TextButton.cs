@@ -22,7 +22,6 @@ namespace DaldeRio.engineCore.ui
         }
 
         public string Font { get { return _label.Font; } set { _label.Font = value; setSpriteSheet(); } }
-        public string Text { get { return _label.Text; } set { _label.Text = value; setSpriteSheet(); } }
 
         /// <summary>The colour of the text in the current state.</summary>
         public Color Color

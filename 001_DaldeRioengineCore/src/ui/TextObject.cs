@@ -47,7 +47,7 @@ namespace DaldeRio.engineCore.ui
 
         public string Text { get { return _text; } set { _text = value; layout(); } }
         public string Font { get { return _font; } set { _font = value; layout(); } }
-        public Alignment Align { get { return _align; } set { _align = value; layout(); } }
+        public Alignment Align { get { return _align; } set { _align = value; } }
         /// <summary>Wrapping width in pixels; 0 leaves each line whole.</summary>
         public float TextboxWidth { get { return _textboxWidth; } set { _textboxWidth = value; layout(); } }
         /// <summary>Most lines shown; 0 shows all.</summary>

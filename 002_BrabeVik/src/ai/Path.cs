@@ -52,11 +52,6 @@ namespace BrabeVik.ai
             _sweepLength = nextRange("SMin", "S");
         }
 
-        public bool Complete { get { return _complete; } }
-
-        /// <summary>Index of the node being flown to.</summary>
-        public int CurrentNode { get { return _node; } }
-
         /// <summary>
         /// Points the heading from (x, y) at the node being flown to, if there is one.
         /// </summary>

@@ -505,6 +505,22 @@ namespace BrabeVik.objects
         }
 
         /// <summary>
+        /// Boss HP factor for the number of players, higher again in NewGamePlus.
+        /// </summary>
+        protected static float BossDifficulty()
+        {
+            float difMod = 1;
+            switch (PlayerStatus.TotalPlayers)
+            {
+                case 1: default: difMod = GameData.NewGamePlus ? 6 : 1; break;
+                case 2: difMod = GameData.NewGamePlus ? 4 : 1.5f; break;
+                case 3: difMod = GameData.NewGamePlus ? 5.2f : 2.5f; break;
+                case 4: difMod = GameData.NewGamePlus ? 6 : 2.5f; break;
+            }
+            return difMod;
+        }
+
+        /// <summary>
         /// Gives carriers and bombers a spawner for child ships. Other types return without one.
         /// </summary>
         public static void setSpawner(Enemy e)

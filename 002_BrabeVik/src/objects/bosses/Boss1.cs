@@ -87,14 +87,7 @@ namespace BrabeVik.objects.bosses
             setHitbox(1, 185, 0, 0);
 
             // Scales boss HP by player count, and higher again in NewGamePlus, as Boss2 does.
-            float difMod = 1;
-            switch (PlayerStatus.TotalPlayers)
-            {
-                case 1: default: difMod = GameData.NewGamePlus ? 6 : 1; break;
-                case 2: difMod = GameData.NewGamePlus ? 4 : 1.5f; break;
-                case 3: difMod = GameData.NewGamePlus ? 5.2f : 2.5f; break;
-                case 4: difMod = GameData.NewGamePlus ? 6 : 2.5f; break;
-            }
+            float difMod = BossDifficulty();
 
             initialHP = HP = (int)(250 * difMod);
             _ai.HitValue = initialHP * 100;

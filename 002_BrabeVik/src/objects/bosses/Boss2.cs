@@ -98,14 +98,7 @@ namespace BrabeVik.objects.bosses
 
             // Scales boss HP by player count, and higher again in NewGamePlus. For example, two
             // players in normal mode get 350 * 1.5 = 525 HP and a HitValue of 52500.
-            float difMod = 1;
-            switch (PlayerStatus.TotalPlayers)
-            {
-                case 1: default: difMod = GameData.NewGamePlus ? 6 : 1; break;
-                case 2: difMod = GameData.NewGamePlus ? 4 : 1.5f; break;
-                case 3: difMod = GameData.NewGamePlus ? 5.2f : 2.5f; break;
-                case 4: difMod = GameData.NewGamePlus ? 6 : 2.5f; break;
-            }
+            float difMod = BossDifficulty();
 
             initialHP = HP = (int)(350 * difMod);
             _ai.HitValue = initialHP * (100);
