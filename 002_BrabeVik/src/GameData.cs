@@ -48,9 +48,6 @@ namespace BrabeVik {
 		public static int difficultyModifier = 1;
 		public static int playerHitY = 660;
 
-		/// <summary>
-		/// The splitter halves' colours, as indexes into ColorRef.
-		/// </summary>
 		public enum ColorList { PINK, YELLOW, GREEN, PURPLE }
 
 		public static Point BASERESOLUTION = new Point(bufferWidth, bufferHeight);

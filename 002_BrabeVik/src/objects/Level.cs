@@ -305,7 +305,7 @@ namespace BrabeVik.objects
             {
                 GameData.ui.ShowScreen(UI.MenuScreen.LevelSummary, currentLevel);
                 EngineCore.DoMode(EngineCore.EngineMode.Menu);
-                // ClearLevel runs after switching to UI mode.
+                // ClearLevel runs after switching to Menu mode.
                 ClearLevel();
             }
         }

@@ -208,7 +208,7 @@ namespace BrabeVik.ui
             if (args == null || !(args is LevelData))
                 return;
 
-            // First story level allows no upgrades, so focus is locked onto the start button.
+            // On every level only the specified controller moves focus.
             if (!GameData.NewGamePlus && GameData.CurrentLevel == 0)
                 this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
             else

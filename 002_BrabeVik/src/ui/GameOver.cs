@@ -35,7 +35,7 @@ namespace BrabeVik.ui
         public GameOver()
             : base(1u, (uint)2)
         {
-            // Locked mode keeps focus from roaming off these two buttons while the overlay is up.
+            // Only the specified controller (the primary input if none is set) moves focus.
             this.focusGroup.CurrentControlMode = FocusGroup.ControlMode.SPECIFIED;
 
             this._bgAlpha = 65;

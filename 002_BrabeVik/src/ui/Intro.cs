@@ -19,7 +19,7 @@ namespace BrabeVik.ui {
 		public Intro() : base(UI.MenuScreen.GameLogo, "cutscenes/intro", true, true) {
 			ContentType = DaldeRio.engineCore.utils.AssetLoader.ContentType.JSON;
             
-			// Only registered controls move focus here.
+			// Any player's input moves focus here.
 			focusGroup.CurrentControlMode	= FocusGroup.ControlMode.ANY;
 			Font	= "font/Menu_30pt";
 			// Blank until the cutscene data supplies text.

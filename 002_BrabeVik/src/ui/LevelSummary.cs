@@ -104,9 +104,8 @@ namespace BrabeVik.ui {
 			_earnedPoints				= 0;
 			_lastLevel					= null;
 
-			// Dynamic content goes before the next level or cutscene is shown, so that screen
-			// loads its own assets.
-			AssetLoader.Unload(AssetLoader.ContentType.DYNAMIC_CONTENT);	// Remove all dynamically loaded content
+			// Frees nothing: dynamic content shares the default content manager.
+			AssetLoader.Unload(AssetLoader.ContentType.DYNAMIC_CONTENT);
 			
 			// Check for a flawless victory
 			if (PlayerStatus.DamageTaken == false)

@@ -149,7 +149,7 @@ namespace BrabeVik.ui
 
         public void handleQuit()
         {
-            // No Args are passed, so Exit is invoked without parameters.
+            // No param is passed, so Exit is invoked without parameters.
             GameData.ui.ShowScreen(UI.MenuScreen.Confirmation, new
             {
                 title = "EXIT GAME",

@@ -99,7 +99,7 @@ namespace BrabeVik.ui
             btnContinue.SFX_DOWN = "FX_Menu_buttonConfirm";
 
 
-            // Unlike Tutorial, which is limited to the player, this uses the default control mode.
+            // The default mode, as in Tutorial: only the primary input moves focus.
             focusGroup.CurrentControlMode = default(FocusGroup.ControlMode);
 
 

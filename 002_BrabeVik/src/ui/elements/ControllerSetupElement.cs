@@ -145,7 +145,7 @@ namespace BrabeVik.ui.elements
 
             if (_preference.Focus)
             {
-                // Both the plain and the Squid-prefixed direction keys cycle the fire mode.
+                // Both the stick and the hat (d-pad) directions cycle the fire mode.
                 if (_focusGroup.InputPressed(GameInput.Key.Left)
                     || _focusGroup.InputPressed(GameInput.Key.HatLeft))
                     _player.PrevFireMode();
