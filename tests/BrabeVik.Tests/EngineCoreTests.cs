@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.mask;
 using DaldeRio.engineCore.objects;
-using DaldeRio.engineCore.utils.tweens;
 using Xunit;
 
 namespace BrabeVik.Tests
 {
     /// <summary>
-    /// The engine's own rules: worlds holding entities, tweens, alarms and masks.
+    /// The engine's own rules: worlds holding entities, alarms and masks.
     /// </summary>
         public class EngineCoreTests
     {
@@ -102,46 +102,33 @@ namespace BrabeVik.Tests
         }
 
         [Fact]
-        public void TweenReachesItsTargetAndCallsItsCompletionOnce()
-        {
-            GameData.elapsedTime = 100;
-            int completed = 0;
-            Tweener owner = new Tweener();
-            NumTween tween = new NumTween(() => completed++, Tween.ONESHOT);
-            owner.addTween(tween);
-            tween.tween(0, 10, 0.5f);
-
-            owner.update();
-            Assert.Equal(2, tween.value, 3);
-            for (int i = 0; i < 3; i++)
-                owner.update();
-            Assert.Equal(0, completed);
-            owner.update();
-            Assert.Equal(10, tween.value, 3);
-            Assert.Equal(1, completed);
-
-            // A one-shot tween has left its owner.
-            owner.update();
-            Assert.Equal(1, completed);
-        }
-
-        [Fact]
         public void AlarmFiresAfterItsDelay()
         {
-            GameData.elapsedTime = 100;
-            int fired = 0, repeated = 0;
-            FP.alarm(0.3, () => fired++, true);
-            FP.alarm(0.2, () => repeated++, false);
-            FP.update();
-            FP.update();
-            Assert.Equal(0, fired);
-            Assert.Equal(1, repeated);
-            FP.update();
-            Assert.Equal(1, fired);
-            for (int i = 0; i < 3; i++)
+            // The test's alarms go on a Tweener of their own, so the looping one leaves with it.
+            FieldInfo alarms = typeof(FP).GetField("alarms", BindingFlags.Static | BindingFlags.NonPublic);
+            object shared = alarms.GetValue(null);
+            alarms.SetValue(null, new Tweener());
+            try
+            {
+                GameData.elapsedTime = 100;
+                int fired = 0, repeated = 0;
+                FP.alarm(0.3, () => fired++, true);
+                FP.alarm(0.2, () => repeated++, false);
                 FP.update();
-            Assert.Equal(1, fired);
-            Assert.Equal(3, repeated);
+                FP.update();
+                Assert.Equal(0, fired);
+                Assert.Equal(1, repeated);
+                FP.update();
+                Assert.Equal(1, fired);
+                for (int i = 0; i < 3; i++)
+                    FP.update();
+                Assert.Equal(1, fired);
+                Assert.Equal(3, repeated);
+            }
+            finally
+            {
+                alarms.SetValue(null, shared);
+            }
         }
 
         static Entity boxAt(float x, float y, uint w, uint h, Mask mask = null)

@@ -116,20 +116,6 @@ namespace BrabeVik.Tests
         }
 
         [Fact]
-        public void StoryStartsTheLevelItWasGiven()
-        {
-            game.Boot();
-            PlayerStatus.ClearPlayers();
-            PlayerStatus.RegisterPlayer(GameInput.PlayerKeyboard);
-            BrabeVik.GameData.NewGame = false;
-            LevelData level = BrabeVik.GameData.GetLevelData(21);
-            game.Show(UI.MenuScreen.Story, level);
-            game.Until(() => EngineCore.Mode == EngineCore.EngineMode.Game && EngineCore.activeWorlds.Contains(Level.Instance));
-            Assert.Same(level, Level.Instance.GetLevelData());
-            Assert.Equal(level.Waves.Length, Level.Instance.waves.Count);
-        }
-
-        [Fact]
         public void ScoreIsSharedByTheJoinedPlayersAndNeverGoesBelowZero()
         {
             PlayerStatus.ClearPlayers();

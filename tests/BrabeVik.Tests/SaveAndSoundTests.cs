@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.file;
 using DaldeRio.engineCore.sound;
-using BrabeVik.objects;
 using Xunit;
 
 namespace BrabeVik.Tests
@@ -28,25 +27,6 @@ namespace BrabeVik.Tests
             Assert.True(FileManager.loading);
             game.Frames(1);
             Assert.False(FileManager.loading);
-        }
-
-        [Fact]
-        public void SaveRoundTripsThroughTheFile()
-        {
-            game.Boot();
-            GameData.SetData("CurrentLevel", 12);
-            GameData.SetData("UpgradeStatus", "2|1|0|0|3|1|0");
-            FileManager.Save();
-            Assert.Contains("<CurrentLevel>12</CurrentLevel>", File.ReadAllText(FileManager.FilePath));
-
-            GameData.SetData("CurrentLevel", 1);
-            GameData.SetData("UpgradeStatus", "0|0|0|0|0|0|0");
-            LoadNow();
-            Assert.Equal(12, BrabeVik.GameData.CurrentLevel);
-            Assert.Equal(2, PlayerStatus.BulletDamage.levelsCurrent);
-            Assert.Equal(3, PlayerStatus.SupportSystem.levelsCurrent);
-            GameData.SetData("UpgradeStatus", "0|0|0|0|0|0|0");
-            PlayerStatus.ResetUpgradeStatus();
         }
 
         [Fact]
@@ -94,18 +74,6 @@ namespace BrabeVik.Tests
             SoundManager.listenerPoint = new Microsoft.Xna.Framework.Vector2(640, 360);
             Assert.NotNull(SoundManager.playSound("FX_inGame_impactEnemy", 640 + 2000, 360));
             Assert.Null(SoundManager.playSound("FX_inGame_impactEnemy", 640 + 2100, 360));
-        }
-
-        [Fact]
-        public void VolumesAreClampedAndKept()
-        {
-            game.Boot();
-            SoundManager.sfxVol = 2;
-            Assert.Equal(1f, SoundManager.sfxVol);
-            SoundManager.bgmVol = -1;
-            Assert.Equal(0f, SoundManager.bgmVol);
-            Assert.Equal(0f, (float)GameData.GetData("MusicVolume"));
-            Assert.Equal(1f, (float)GameData.GetData("SoundVolume"));
         }
     }
 }

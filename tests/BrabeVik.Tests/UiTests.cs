@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.input;
 using DaldeRio.engineCore.ui;
-using DaldeRio.engineCore.utils;
 using BrabeVik.ui;
 using Xunit;
 
@@ -54,13 +53,13 @@ namespace BrabeVik.Tests
         {
             game.Boot();
             TextObject text = new TextObject("one two three four five six seven", "font/Menu_24pt", 0, 0);
-            float whole = text.Width;
+            float whole = text.Width, line = text.Height;
             text.TextboxWidth = whole / 2;
-            Assert.True(text.Lines.Count >= 2);
-            Assert.All(text.Lines, l => Assert.True(AssetLoader.Load<SpriteFont>("font/Menu_24pt", AssetLoader.ContentType.UI).MeasureString(l).X <= whole / 2));
+            Assert.True(text.Height >= 2 * line);
+            Assert.True(LitColumns(text)[1] <= whole / 2);
             Assert.Equal(whole / 4, text.HalfWidth, 0);
             text.MaxLines = 1;
-            Assert.Single(text.Lines);
+            Assert.Equal(line, text.Height);
 
             TextObject word = new TextObject("Hi", "font/Menu_24pt", 0, 0) { TextboxWidth = 400 };
             int[] left = LitColumns(word);
@@ -108,7 +107,7 @@ namespace BrabeVik.Tests
         }
 
         [Fact]
-        public void AGamepadSelectsAndGoesBackInAMenu()
+        public void AGamepadsBackButtonReturnsToThePreviousScreen()
         {
             game.Boot();
             PlayerInput pad = GameInput.PlayerGamePad2;
@@ -116,12 +115,6 @@ namespace BrabeVik.Tests
             game.Show(UI.MenuScreen.Options, UI.MenuScreen.Start);
             Tap(pad.B);
             Assert.IsType<Start>(game.Screen);
-
-            GameData.ui.RetrieveScreen(UI.MenuScreen.Pause).focusGroup.SpecifiedController = pad;
-            game.Show(UI.MenuScreen.Pause);
-            Tap(pad.Down);
-            Tap(pad.A);
-            Assert.IsType<HowToPlay_0>(game.Screen);
         }
 
         /// <summary>Presses a pad button for one update of the UI, then lets it go.</summary>

@@ -9,7 +9,6 @@ namespace DaldeRio.engineCore.core
     /// </summary>
     public class Tween
     {
-        public const uint PERSIST = 0;
         public const uint LOOPING = 1;
         public const uint ONESHOT = 2;
 
@@ -25,12 +24,11 @@ namespace DaldeRio.engineCore.core
         private completeDelegate _complete;
         internal Tweener _parent;
 
-        public Tween(float duration, uint type = 0, completeDelegate complete = null, easeDelegate ease = null)
+        public Tween(float duration, uint type = 0, completeDelegate complete = null)
         {
             _target = duration;
             _type = type;
             _complete = complete;
-            _ease = ease;
         }
 
         public virtual void update()

@@ -66,10 +66,8 @@ namespace DaldeRio.engineCore.file
 
             string path = FilePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string temp = path + ".tmp";
-            using (FileStream stream = File.Create(temp))
+            using (FileStream stream = File.Create(path))
                 new XmlSerializer(_serializeType).Serialize(stream, GameData.Get());
-            File.Move(temp, path, true);
         }
 
         private static object ReadFile()

@@ -16,15 +16,7 @@ namespace DaldeRio.engineCore.mask
         {
             _x = x;
             _y = y;
-            _width = _height = 0;
-            _solid = new bool[0, 0];
-
-            if (spriteSheet == null || spriteSheet.data == null)
-                return;
-
             Texture2D texture = AssetLoader.Load<Texture2D>(spriteSheet.data.graphicPath);
-            if (texture == null)
-                return;
 
             var frame = spriteSheet.data.animation[0];
             Rectangle rect = new Rectangle(frame.x, frame.y, frame.width, frame.height);

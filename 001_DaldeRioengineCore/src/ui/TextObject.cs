@@ -57,9 +57,6 @@ namespace DaldeRio.engineCore.ui
         public float HalfWidth { get { return Width / 2f; } }
         public float HalfHeight { get { return Height / 2f; } }
 
-        /// <summary>The lines as they are drawn, after wrapping.</summary>
-        public IList<string> Lines { get { return _lines; } }
-
         private SpriteFont spriteFont
         {
             get { return _font == null ? null : AssetLoader.Load<SpriteFont>(_font, ContentType); }

@@ -17,15 +17,6 @@ namespace DaldeRio.engineCore.utils.tweens
         public NumTween(completeDelegate complete = null, uint type = 0)
             : base(0, type, complete) { }
 
-        public void tween(float fromValue, float toValue, float duration, easeDelegate ease = null)
-        {
-            _start = value = fromValue;
-            _range = toValue - fromValue;
-            _target = duration;
-            _ease = ease;
-            start();
-        }
-
         public override void update()
         {
             base.update();
