@@ -341,6 +341,7 @@ namespace DaldeRio.engineCore
             // A tint of 100/255 darks the captured frame to about 39% brightness.
             sb.Draw(unscaledPass, snapshot.Bounds, unscaledPass.Bounds, new Color(100, 100, 100));
             sb.End();
+            sb.Dispose();
         }
 
         /// <summary>

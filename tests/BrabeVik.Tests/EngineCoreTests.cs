@@ -6,15 +6,25 @@ using DaldeRio.engineCore;
 using DaldeRio.engineCore.core;
 using DaldeRio.engineCore.mask;
 using DaldeRio.engineCore.objects;
+using DaldeRio.engineCore.particleSystem;
+using dataClasses.spriteSheetData;
 using Xunit;
 
 namespace BrabeVik.Tests
 {
     /// <summary>
-    /// The engine's own rules: worlds holding entities, alarms and masks.
+    /// The engine's own rules: worlds holding entities, alarms, masks, animation and particles.
     /// </summary>
+    [Collection("Game")]
         public class EngineCoreTests
     {
+        private readonly GameFixture game;
+
+        public EngineCoreTests(GameFixture fixture)
+        {
+            game = fixture;
+        }
+
         class Counter : Entity
         {
             public int updates, addedCalls, removedCalls;
@@ -179,6 +189,103 @@ namespace BrabeVik.Tests
 
             Entity crossing = boxAt(70, 0, 100, 10, new RotatableBox(100, 10, 0, 0, 3 * MathHelper.PiOver4));
             Assert.True(bar.mask.collide(crossing.mask));
+
+            // Built turned, and set off from its entity, a box collides where it is.
+            Assert.True(boxAt(0, 0, 100, 10, new RotatableBox(100, 10, 0, 0, MathHelper.PiOver4)).mask.collide(onDiagonal.mask));
+            Entity offset = boxAt(0, 0, 10, 10, new RotatableBox(10, 10, 50, 0));
+            Assert.True(offset.mask.collide(boxAt(52, 2, 5, 5, new Hitbox(5, 5)).mask));
+            Assert.False(offset.mask.collide(boxAt(2, 2, 5, 5, new Hitbox(5, 5)).mask));
+            Assert.True(boxAt(52, 2, 5, 5, new RotatableBox(5, 5)).mask.collide(offset.mask));
+        }
+
+        [Fact]
+        public void EntityMovesTowardsAPointAndNamesItsClass()
+        {
+            Entity e = new Entity(5, 5);
+            e.moveTowards(5, 5, 2, (string)null);
+            e.moveTowards(5, 5, 2, (List<string>)null);
+            Assert.Equal(new Vector2(5, 5), new Vector2(e.X, e.Y));
+            e.moveTowards(105, 5, 2, (string)null);
+            Assert.Equal(7, e.X);
+            Assert.Equal("Entity", e.toString());
+        }
+
+        class Tile : AnimatedTile
+        {
+            public int FrameX { get { return rect.X; } }
+        }
+
+        static SpriteSheet Sheet(string name, string endAction, params int[] holds)
+        {
+            SpriteSheet sheet = SpriteSheet.stillImage("placeholders/sprite");
+            sheet.Path = sheet.Key = name;
+            sheet.data.animationEndAction = endAction;
+            sheet.data.animation = new SpriteSheetAnimationData[holds.Length];
+            for (int i = 0; i < holds.Length; i++)
+                sheet.data.animation[i] = new SpriteSheetAnimationData { x = i, width = 1, height = 1, frameHold = holds[i] };
+            return sheet;
+        }
+
+        [Fact]
+        public void AnimationsHoldEachFrameAndChainAtTheirEnd()
+        {
+            game.Boot();
+            // Tiles: holds of 2 and 3 ticks show frame 0 twice, then frame 1 three times.
+            Tile tile = new Tile();
+            tile.useSpriteSheet(Sheet("tile", "loop", 2, 3));
+            int[] frames = new int[5];
+            for (int i = 0; i < 5; i++)
+            {
+                AnimatedTile.tileAnimationI = i;
+                tile.drawPrime();
+                frames[i] = tile.FrameX;
+            }
+            AnimatedTile.tileAnimationI = 0;
+            Assert.Equal(new[] { 0, 0, 1, 1, 1 }, frames);
+
+            // An end callback that switches to a held sheet and sets a new callback keeps both.
+            Entity e = new Entity();
+            SpriteSheet held = Sheet("held", "hold", 1);
+            int chained = 0;
+            e.renderObject.useSpriteSheet(Sheet("once", "loop", 1));
+            e.renderObject.setCallback(() =>
+            {
+                e.renderObject.useSpriteSheet(held);
+                e.renderObject.setCallback(() => chained++);
+            });
+            e.renderObject.setupRender();
+            Assert.Equal(0, e.renderObject.animationFrame);
+            e.renderObject.setupRender();
+            Assert.Equal(1, chained);
+            Assert.Equal(0, e.renderObject.animationFrame);
+        }
+
+        [Fact]
+        public void ParticlesLiveTheirLifeAndAnEmitterCanBeAddedAgain()
+        {
+            game.Boot();
+            Particle fresh = new Particle { killOnAnimation = true };
+            fresh.setLife(10);
+            fresh.update();
+            Assert.False(fresh.remove);
+
+            World world = new World();
+            ParticleBoss emitter = BrabeVik.effects.ParticleDatabase.enemyExplosion();
+            world.add(emitter);
+            world.updateLists();
+            emitter.burst(3);
+            world.remove(emitter);
+            world.updateLists();
+            world.add(emitter);
+            world.updateLists();
+            emitter.burst(2);
+            emitter.kill();
+            for (int i = 0; i < 2000 && emitter.world != null; i++)
+            {
+                world.update();
+                world.updateLists();
+            }
+            Assert.Null(emitter.world);
         }
     }
 }

@@ -81,6 +81,17 @@ namespace BrabeVik.Tests
             }
             Assert.True(done);
             Assert.Equal(0, falling.X, 0);
+
+            // An element made a slave leaves its placing to its master, not to its own path; a
+            // splitter's AI can be made before its ship.
+            Color red = BrabeVik.GameData.ColorRef[0];
+            EnemyElementAI slave = new EnemyElementAI(new EnemyMasterAI(red, BrabeVik.GameData.ColorRef), red, BrabeVik.GameData.ColorRef, new EntityBase(0, 0) { Width = 10, Height = 10 });
+            slave.Path = new Path(5, 5, NodePath(200, 5));
+            slave.Velocity = 4;
+            slave.Slave = true;
+            slave.Update();
+            Assert.Equal(Vector3.Zero, slave.Entity.velocity);
+            new SplitterAI(red, BrabeVik.GameData.ColorRef);
         }
 
         private Projectile Shoot(Enemy target, Color color)
@@ -199,6 +210,24 @@ namespace BrabeVik.Tests
             Achievement reloaded = new Achievement(new AchievementInfo { Name = "t", Type = "TrackId", Parameters = new[] { "x", "y" } });
             reloaded.StateFromString(state);
             Assert.True(reloaded.Trigger("y"));
+
+            // The manager counts the points of each award, clears them on reset, and loads a save
+            // made before more awards were defined.
+            game.Boot();
+            string saved = AchievementManager.StateToString();
+            try
+            {
+                AchievementManager.Reset();
+                AchievementManager.TriggerAchievement(0);
+                Assert.Equal(AchievementManager.GetAchievement(0).PointValue, AchievementManager.CurrentPoints);
+                AchievementManager.Reset();
+                Assert.Equal(0u, AchievementManager.CurrentPoints);
+                AchievementManager.StateFromString(saved.Split('#')[0]);
+            }
+            finally
+            {
+                AchievementManager.StateFromString(saved);
+            }
         }
 
         [Fact]

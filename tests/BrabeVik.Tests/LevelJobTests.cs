@@ -41,6 +41,9 @@ namespace BrabeVik.Tests
         {
             game.StartLevel(2);
             SetHP(1000);
+            // A ship configured without art flies on with nothing drawn.
+            Enemies.First().graphic = null;
+            game.Frames(2);
             HashSet<Enemy.EnemyType> seen = new HashSet<Enemy.EnemyType>();
             bool hit = false;
             game.Until(() =>
@@ -143,6 +146,21 @@ namespace BrabeVik.Tests
             List<string> phases = FightBoss(19, typeof(Boss2));
             Assert.Contains("LeftFistCycle", phases);
             Assert.Contains("Bomber", phases);
+        }
+
+        [Fact]
+        public void Boss2sFistReachingThePlayersCostsThemOnePoint()
+        {
+            game.StartLevel(19);
+            SetHP(1000);
+            Boss2 boss = null;
+            game.Until(() => (boss = Enemies.OfType<Boss2>().FirstOrDefault()) != null, 3000);
+            boss.CurrentPhase = Boss2.Phases.LeftFistDown;
+            HitArea fist = (HitArea)typeof(Boss2).GetField("LeftFistHitArea", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(boss);
+            fist.OffsetY = BrabeVik.GameData.playerHitY - boss.Y;
+            int before = PlayerStatus.HP + PlayerStatus.ShieldStatus;
+            game.Until(() => boss.CurrentPhase != Boss2.Phases.LeftFistDown);
+            Assert.Equal(before - 1, PlayerStatus.HP + PlayerStatus.ShieldStatus);
         }
 
         [Fact]

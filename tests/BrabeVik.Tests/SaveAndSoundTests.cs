@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.file;
@@ -57,6 +58,8 @@ namespace BrabeVik.Tests
             game.Boot();
             PositionalSound sound = SoundManager.playSound("FX_Menu_buttonConfirm");
             Assert.NotNull(sound);
+            // A sound played at a place keeps it, for its pan and its distance.
+            Assert.Equal(new Vector2(700, 300), SoundManager.playSound("FX_User_cannon", 700, 300).Position);
             Cue cue = (Cue)typeof(PositionalSound).GetField("_cue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sound);
             Assert.True(cue.IsPlaying);
 

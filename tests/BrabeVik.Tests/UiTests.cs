@@ -150,5 +150,43 @@ namespace BrabeVik.Tests
             game.Press(Keys.Z);
             Assert.Equal(7, target.got);
         }
+
+        [Fact]
+        public void AScreenDisposedWhenLeftIsBuiltAgainWhenShown()
+        {
+            game.Show(UI.MenuScreen.CompanyLogo);
+            MenuScreen first = game.Screen;
+            game.Show(UI.MenuScreen.CompanyLogo);
+            Assert.IsType<CompanyLogo>(game.Screen);
+            Assert.NotSame(first, game.Screen);
+            game.Show(UI.MenuScreen.Start);
+            game.Show(UI.MenuScreen.CompanyLogo);
+            Assert.IsType<CompanyLogo>(game.Screen);
+            game.Show(UI.MenuScreen.Start);
+        }
+
+        [Fact]
+        public void FocusFollowsTheMovingMouseAndASelectionIsKeptAsTheLast()
+        {
+            game.Show(UI.MenuScreen.Options);
+            FocusGroup group = game.Screen.focusGroup;
+            FocusElement first = group.CurrentFocus;
+            game.Press(Keys.Z);
+            Assert.Same(first, group.Selected);
+            game.Until(() => !game.Screen.delayInteraction);
+            Assert.Same(first, group.LastSelected);
+
+            // With no window manager the pointer reads back offset by the window's place, so the
+            // offset is measured first.
+            FocusElement credits = group.GetElement(3);
+            Mouse.SetPosition(0, 0);
+            game.Frames(1);
+            Mouse.SetPosition((int)credits.centerX - GameInput.mouseX, (int)credits.centerY - GameInput.mouseY);
+            game.Frames(3);
+            Assert.Same(credits, group.CurrentFocus);
+            game.Press(Keys.Up);
+            Assert.NotSame(credits, group.CurrentFocus);
+            game.Show(UI.MenuScreen.Start);
+        }
     }
 }

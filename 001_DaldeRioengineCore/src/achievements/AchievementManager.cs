@@ -95,6 +95,7 @@ namespace DaldeRio.engineCore.achievements
             }
 
             for (int i = 0; i < _totalAchievements; i++) _achievements[i].Reset();
+            _currentPoints = 0;
             SaveAchievementProgress();
         }
 
@@ -127,7 +128,10 @@ namespace DaldeRio.engineCore.achievements
             }
 
             if (_achievements[id].Trigger(parameters))
+            {
+                _currentPoints += _achievements[id].PointValue;
                 AwardAchievement(id);
+            }
 
             // Progress is saved on every trigger, whether or not it was awarded.
             SaveAchievementProgress();
@@ -161,13 +165,12 @@ namespace DaldeRio.engineCore.achievements
             string[] temp = input.Split('#');
             int i = 0;
 
-            // Each saved piece maps to the achievement at the same index, so a saved string with
-            // fewer pieces than achievements throws.
-            for (; i < _totalAchievements; i++)
+            // Each saved piece maps to the achievement at the same index; achievements past the
+            // end of a shorter saved string keep their state.
+            for (; i < _totalAchievements && i < temp.Length; i++)
                 _achievements[i].StateFromString(temp[i]);
 
-            // CurrentPoints is rebuilt only here from the Achieved flags, not when an achievement
-            // is awarded.
+            // CurrentPoints is rebuilt here from the Achieved flags; an award adds to it.
             _currentPoints = 0;
             i = 0;
 

@@ -118,7 +118,12 @@ namespace DaldeRio.engineCore.core
             {
                 _currentScreen.onClear();
                 if (_currentScreen.disposeOnClear)
+                {
                     DisposeScreen(_curScr);
+                    // Showing the same screen again builds a fresh one in place of the disposed.
+                    if (_nextScreen == _currentScreen)
+                        _nextScreen = RetrieveScreen(screen);
+                }
             }
 
             // remove all from existing screen
@@ -172,7 +177,7 @@ namespace DaldeRio.engineCore.core
                     return null;
                 }
 
-                _menuScreens.Add(screen, (MenuScreen)Activator.CreateInstance(screenType));
+                _menuScreens[screen] = (MenuScreen)Activator.CreateInstance(screenType);
             }
 
             _menuScreens.TryGetValue(screen, out tmpScreen);

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore.mask;
 
@@ -126,14 +127,6 @@ namespace DaldeRio.engineCore.mask
 			createPoints(false);
 			Rotation = angle; // Also calls translateMask()
 
-            // These reset the rotated bounds that translateMask just computed to the unrotated
-            // width and height, so until Rotation, Width, Height or Origin changes, the
-            // broad-phase check in collideHitbox uses the unrotated box with no X/Y offset.
-            rotLeft = 0;
-            rotTop = 0;
-            rotRight = width;
-            rotBottom = height;
-            
             // Setup delegation
             collideDelegate<Mask> _CM = new collideDelegate<Mask>(collideMask);
             collideDelegate<Hitbox> _CH = new collideDelegate<Hitbox>(collideHitbox);
@@ -227,8 +220,9 @@ namespace DaldeRio.engineCore.mask
         protected virtual bool collideRotatableBox(RotatableBox other)
         {
 			// No bounding-box pre-check here; the other box's own rotated axes replace
-			// DEFAULT_AXES.
-			return separatingAxisCollision(other, other.translatedPoints, other.axes);
+			// DEFAULT_AXES, and its points are moved by its own X/Y offset.
+			Vector2 offset = new Vector2(other.X, other.Y);
+			return separatingAxisCollision(other, Array.ConvertAll(other.translatedPoints, p => p + offset), other.axes);
         }
 
         // Default axes just consist of horizontal and vertical edges
@@ -250,7 +244,7 @@ namespace DaldeRio.engineCore.mask
 			Vector2[] translatedOtherPts = new Vector2[otherPoints.Length];
 			int i = translatedPoints.Length; while (--i >= 0)
 			{
-				translatedPts[i] = new Vector2(translatedPoints[i].X + parent.X, translatedPoints[i].Y + parent.Y);
+				translatedPts[i] = new Vector2(translatedPoints[i].X + X + parent.X, translatedPoints[i].Y + Y + parent.Y);
 			}
 			i = otherPoints.Length; while (--i >= 0)
 			{

@@ -31,8 +31,8 @@ namespace DaldeRio.engineCore.objects
         #region Methods
         #region render tiles
         /// <summary>
-        /// With holds {2,3} the total is 5. Tick 7 gives 7%5=2, and 2-2=0 selects frame 0. Tick 8
-        /// gives 3, then 1, then -2, which selects frame 1. Holds summing to 0 throw on the modulo.
+        /// With holds {2,3} the total is 5. Tick 6 gives 6%5=1, and 1-2=-1 selects frame 0. Tick 7
+        /// gives 2, then 0, then -3, which selects frame 1. Holds summing to 0 throw on the modulo.
         /// </summary>
         public void drawPrime()
         {
@@ -42,9 +42,9 @@ namespace DaldeRio.engineCore.objects
             {
                 animationI -= _spriteSheet.data.animation[i].frameHold;
 
-                // Using <= keeps a remainder equal to a running hold total on that frame, not the
-                // next one.
-                if (animationI <= 0)
+                // A remainder equal to a running hold total has used up that frame and moves on
+                // to the next one.
+                if (animationI < 0)
                 {
                     animationI = i;
                     break;

@@ -839,7 +839,7 @@ namespace DaldeRio.engineCore.objects
         public string toString()
         {
             string str = _class.ToString();
-            return str.Substring(7, str.Length - 1);
+            return str.Substring(str.LastIndexOf('.') + 1);
         }
 
         public virtual void moveBy(float x, float y, string solidType = null, bool sweep = false)
@@ -996,13 +996,13 @@ namespace DaldeRio.engineCore.objects
 
         /// <summary>
         /// The step length is always amount, whatever the distance, so it is not clamped at the
-        /// target.
+        /// target. Already at the target, it does not move.
         /// </summary>
         public void moveTowards(float x, float y, float amount, string solidType = null, bool sweep = false)
         {
             _point.X = x - X;
             _point.Y = y - Y;
-            _point= Vector2.Normalize(_point);
+            if (_point != Vector2.Zero) _point = Vector2.Normalize(_point);
             _point *= amount;
             moveBy(_point.X, _point.Y, solidType, sweep);
         }
@@ -1011,7 +1011,7 @@ namespace DaldeRio.engineCore.objects
         {
             _point.X = x - X;
             _point.Y = y - Y;
-            _point = Vector2.Normalize(_point);
+            if (_point != Vector2.Zero) _point = Vector2.Normalize(_point);
             _point *= amount;
             moveBy(_point.X, _point.Y, solidType, sweep);
         }

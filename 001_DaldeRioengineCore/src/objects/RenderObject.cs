@@ -123,10 +123,6 @@ namespace DaldeRio.engineCore.objects {
 					animationHoldI = 0;
 					animationFrame++;
 					if ( animationFrame >= spriteSheet.data.animation.Length ) {
-						// Runs at the end of each pass; without repeat it fires once and is
-						// cleared.
-						if ( callback != null ) callback();
-						if ( !repeat ) callback = null;
 						switch ( spriteSheet.data.animationEndAction ) {
 							case "loop":
 								animationFrame = 0;
@@ -141,6 +137,11 @@ namespace DaldeRio.engineCore.objects {
 								animationFrame = 0;
 								break;
 						}
+						// Runs at the end of each pass, after the end action; without repeat it
+						// fires once and is cleared first, so it may set a new callback or sheet.
+						callbackDelegate ended = callback;
+						if ( !repeat ) callback = null;
+						if ( ended != null ) ended();
 					}
 				}
 			}

@@ -56,11 +56,11 @@ namespace DaldeRio.engineCore.objects
         {
             SpriteSheetHolder _holder = AssetLoader.Load<SpriteSheetHolder>(spriteSheet, contentType);
 
-            Random random = new Random();
+            Random random = Utils.random;
 
             int randomNumber = random.Next(_holder.spriteSheets.Count);
 
-            return getSpriteSheet(spriteSheet, _holder.spriteSheets.ElementAt(randomNumber).Key);
+            return getSpriteSheet(spriteSheet, _holder.spriteSheets.ElementAt(randomNumber).Key, contentType);
         }
 
         /// <summary>

@@ -98,7 +98,8 @@ namespace DaldeRio.engineCore.particleSystem
 
             }
 
-            if (killOnAnimation
+            // totalFrames is -1 until the first render, so a fresh particle is not removed.
+            if (killOnAnimation && totalFrames != -1
                 && renderObject.animationFrame >= totalFrames)
                 remove = true;
 

@@ -213,8 +213,8 @@ namespace DaldeRio.engineCore.particleSystem {
 		}
 
 		public void burst(int count) {
-			// Post-decrement with >= 0 spawns count + 1 particles, e.g. burst(3) spawns four.
-			while ( count-- >= 0 ) {
+			// Post-decrement with > 0 spawns count particles, e.g. burst(3) spawns three.
+			while ( count-- > 0 ) {
 				spawn();
 			}
 		}
@@ -247,6 +247,7 @@ namespace DaldeRio.engineCore.particleSystem {
 				world.recycle( particles[i] );
 				particles[i] = null;
 			}
+			numParticles = 0;
 			elapsedTime = 0;
 
 			// Moves the emitter into particleWorld if it was added elsewhere, so it runs alongside
@@ -259,11 +260,7 @@ namespace DaldeRio.engineCore.particleSystem {
 
 		public override void removed()
 		{
-			// Update, spawn and render all index these arrays, so the emitter must not be used
-			// after removal.
-			particles = null;
-			spriteSheetPath = null;
-			spriteSheetKey = null;
+			// The particles are kept, so added() can recycle them when the emitter is added again.
 			base.removed();
 		}
 	}

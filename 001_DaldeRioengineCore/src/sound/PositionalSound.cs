@@ -130,9 +130,12 @@ namespace DaldeRio.engineCore.sound
         /// </summary>
         public void Update(GameTime gameTime = null)
         {
-            //  Check position
+            //  Check position; a sound with no cue is removed at once.
             if (_cue == null)
+            {
+                SoundManager.stopSound(this);
                 return;
+            }
             
             // A finished cue removes itself from the sound manager and is disposed; the emitter is
             // dropped, so it cannot play again.

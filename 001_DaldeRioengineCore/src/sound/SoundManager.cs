@@ -146,7 +146,7 @@ namespace DaldeRio.engineCore.sound
         {
             if (isInSoundDistance(x, y) && audioAvailable)								// Get the distance between the sound and the listener and if it's less than max distance
             {
-                _sounds.Add(new PositionalSound(name, x, y, sfxBank, false));				// Create a new sound using the name we specified and the position of the parent entity base our distance off of that, then add that sound to the sound effect playlist
+                _sounds.Add(new PositionalSound(name, x, y, sfxBank, true));				// Create a new sound using the name we specified and the position of the parent entity base our distance off of that, then add that sound to the sound effect playlist
                 _sounds[_sounds.Count - 1].Play();										// Play the newly added sound
                 return _sounds[_sounds.Count - 1];
             }
@@ -269,6 +269,7 @@ namespace DaldeRio.engineCore.sound
                 {
                     _currentBGM = name;									// Set Current BGM
                     stopBGM();											// Stop playing if a BGM is already playing
+                    if (_bgm != null) _bgm.Dispose();
                     try
                     {
                         _bgm = musicBank.GetCue(_currentBGM);				// Get BGM cue based on name

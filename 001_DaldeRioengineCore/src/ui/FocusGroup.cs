@@ -142,17 +142,20 @@ namespace DaldeRio.engineCore.ui
 
         /// <summary>
         /// The origin slot is not validated here. The next update moves off it if it is unusable.
+        /// The last selection is forgotten, so a screen shown again takes its first selection.
         /// </summary>
         public void ResetSelected()
         {
             _index.X = 0;
             _index.Y = 0;
+            _selected = null;
         }
 
         public void update()
         {
             // Cleared every update, so Selected is non-null only on a frame where the focused
-            // element reports Selected.
+            // element reports Selected. LastSelected keeps the previous update's Selected.
+            _lastSelected = _selected;
             _selected = null;
             if (_enabled == false || _elementArray.Length == 0) return;
             _mIndex.X = -1;
@@ -174,6 +177,10 @@ namespace DaldeRio.engineCore.ui
                     
                 }
             }
+            // Focus follows the mouse when it moves over an element; a resting mouse leaves the
+            // keys in charge.
+            if (_mIndex.X != -1 && (GameInput.mouseDX != 0 || GameInput.mouseDY != 0))
+                _index = _mIndex;
             _c = 0;
             // Each pass applies the held direction again, so a press keeps stepping over null,
             // hidden or disabled slots until it reaches a usable one. The counter caps it at one
@@ -198,7 +205,6 @@ namespace DaldeRio.engineCore.ui
             if (_elementArray[_index.Y, _index.X] != null)
             {
                 _elementArray[_index.Y, _index.X].Focus = true;
-                _lastSelected = _selected;
                 if (_elementArray[_index.Y, _index.X].Selected) _selected = _elementArray[_index.Y, _index.X];
             }
         }

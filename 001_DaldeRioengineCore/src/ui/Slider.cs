@@ -47,9 +47,9 @@ namespace DaldeRio.engineCore.ui
         public double percent
         {
             get { return _percent; }
-            // The handle position scales by the full bar width, so percent 1 puts the handle at
-            // _barWidth.
-            set { _percent = value; _handle.X = (float)(_barWidth * _percent); }
+            // The handle position scales by the bar width less the handle's, so percent 1 puts the
+            // handle flush with the bar's end.
+            set { _percent = value; _handle.X = (float)((_barWidth - _handleWidth) * _percent); }
         }
 
         #endregion
@@ -83,16 +83,16 @@ namespace DaldeRio.engineCore.ui
                 if (Group.InputCheck(GameInput.Key.Right))
                     _handle.X += _shiftAmt;
 
-                // Clamped to 0..barWidth, matching the range percent maps onto.
+                // Clamped to 0..barWidth - handleWidth, matching the range percent maps onto.
                 if (_handle.X < 0)
                     _handle.X = 0;
-                if (_handle.X > _barWidth)
-                    _handle.X = _barWidth;
+                if (_handle.X > _barWidth - _handleWidth)
+                    _handle.X = _barWidth - _handleWidth;
             }
 
-            // Recomputed every update, focused or not. With _barWidth 0 this float division yields
-            // NaN or infinity instead of throwing.
-            _percent = _handle.X / _barWidth;
+            // Recomputed every update, focused or not. With no width to move in, this float
+            // division yields NaN or infinity instead of throwing.
+            _percent = _handle.X / (_barWidth - _handleWidth);
         }
 
         public override void render()

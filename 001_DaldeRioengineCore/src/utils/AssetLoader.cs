@@ -214,7 +214,9 @@ namespace DaldeRio.engineCore.utils
             }
 
             PropertyInfo PInfo = target.getClass.GetProperty(prop);
-            object data = Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+            object data = null;
+            try { data = Convert.ChangeType(value, t, CultureInfo.InvariantCulture); }
+            catch (FormatException) { }
             if (PInfo == null || data == null || !PInfo.CanWrite)
             {
                 System.Diagnostics.Debug.WriteLine("AssetManaget APPLY PROPERTY| Target Type | " + target.getClass.Name);

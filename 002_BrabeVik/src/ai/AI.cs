@@ -28,10 +28,7 @@ namespace BrabeVik.ai
         #endregion
         #region Path
         protected Path _path;
-        /// <summary>
-        /// This auto-property is separate from _path, and Update moves only along _path.
-        /// </summary>
-        public virtual Path Path { get; set; }
+        public virtual Path Path { get { return _path; } set { _path = value; } }
         #endregion
         #region Velocity, MaxVelocity, Accelration
         double _Velocity = 0;

@@ -15,6 +15,7 @@ namespace BrabeVik.ai {
 		public override void Update () {
 			// Runs after the base update so the base AI cannot change the X velocity set here.
 			base.Update ();
+			if (_entity == null) return;
 			_entity.velocity.X = vx;
 		}
 	}

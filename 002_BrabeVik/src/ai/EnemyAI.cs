@@ -157,13 +157,13 @@ namespace BrabeVik.ai
 
             if (!_state.Equals(AI_State.Default))
             {
-                // GetMethod with no binding flags finds only public methods, so the protected
-                // state methods below are not found by this lookup.
-                System.Reflection.MethodInfo _method = GetType().GetMethod(_state.ToString());
-                // A state with no matching public method is silently skipped.
+                // Public and protected state methods are both found. The path handlers take the
+                // sender and event arguments, which are this AI and no data.
+                System.Reflection.MethodInfo _method = GetType().GetMethod(_state.ToString(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                // A state with no matching method is silently skipped.
                 if (_method != null)
                 {
-                    _method.Invoke(this, null);
+                    _method.Invoke(this, _method.GetParameters().Length == 0 ? null : new object[] { this, EventArgs.Empty });
                 }
             }
         }

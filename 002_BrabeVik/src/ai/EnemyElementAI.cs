@@ -26,8 +26,8 @@ namespace BrabeVik.ai
     }
     public bool Slave
     {
-      set;
-      get;
+      set { _slave = value; }
+      get { return _slave; }
     }
 
     public EnemyElementAI(EnemyMasterAI master, Color colorState, Color[] colorRange, EntityBase entity = null)

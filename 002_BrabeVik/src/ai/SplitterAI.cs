@@ -25,7 +25,7 @@ namespace BrabeVik.ai
             dataClasses.levelStructure.SpawnData d = new dataClasses.levelStructure.SpawnData()
             {
                 TypePool = new int[] { (int)objects.Enemy.EnemyType.Splitter },
-                LevelPool = new uint[] { entity.EnemyLevel },
+                LevelPool = new uint[] { entity != null ? entity.EnemyLevel : 0 },
                 LoadoutPool = new int[] { 1 },
                 ColorPool = new int[] { (int)GameData.ColorList.PINK, (int)GameData.ColorList.YELLOW, (int)GameData.ColorList.GREEN, (int)GameData.ColorList.PURPLE }
             };
@@ -37,7 +37,7 @@ namespace BrabeVik.ai
             d = new dataClasses.levelStructure.SpawnData()
             {
                 TypePool = new int[] { (int)objects.Enemy.EnemyType.Splitter },
-                LevelPool = new uint[] { entity.EnemyLevel },
+                LevelPool = new uint[] { entity != null ? entity.EnemyLevel : 0 },
                 LoadoutPool = new int[] { 2 },
                 ColorPool = new int[] { (int)GameData.ColorList.PINK, (int)GameData.ColorList.YELLOW, (int)GameData.ColorList.GREEN, (int)GameData.ColorList.PURPLE }
             };

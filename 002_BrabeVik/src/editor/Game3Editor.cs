@@ -366,9 +366,9 @@ namespace BrabeVik.editor
                 // non-empty TypePool.
                 if (currentEntity.data.TypePool[0] == 11) //if loaded bonus, recalc coords
                 {
-                    // A bonus spawns on the left edge for loadout 0, and on the right edge for any
-                    // other loadout.
-                    currentEntity.spawnX = currentEntity.data.LoadoutPool[0] == 0 ? GameData.ACTIVEAREA.Left : GameData.ACTIVEAREA.Right - 1;
+                    // A bonus spawns on the right edge for loadout 1, and on the left edge for any
+                    // other loadout, where its path starts.
+                    currentEntity.spawnX = currentEntity.data.LoadoutPool[0] == 1 ? GameData.ACTIVEAREA.Right - 1 : GameData.ACTIVEAREA.Left;
                 }
             }
             else
@@ -587,9 +587,9 @@ namespace BrabeVik.editor
             }
             else if (e.data.TypePool[0] == 11) //bonus
             {
-                // For a bonus, the spawn X is the active area's left edge for loadout 0 and its
-                // right edge otherwise. Y is fixed at 150.
-                e.data.MinX = e.data.MaxX = e.data.LoadoutPool[0] == 0 ? GameData.ACTIVEAREA.X : GameData.ACTIVEAREA.Right - 1;
+                // For a bonus, the spawn X is the active area's right edge for loadout 1 and its
+                // left edge otherwise, where its path starts. Y is fixed at 150.
+                e.data.MinX = e.data.MaxX = e.data.LoadoutPool[0] == 1 ? GameData.ACTIVEAREA.Right - 1 : GameData.ACTIVEAREA.X;
                 e.data.MinY = e.data.MaxY = 150;
                 currentEntity.spawnX = e.data.MinX;
             }

@@ -421,7 +421,7 @@ namespace BrabeVik.objects
             {
                 world.recycle(this);
             }
-            if (graphic.GetColor() != _ai.ColorState)
+            if (graphic != null && graphic.GetColor() != _ai.ColorState)
                 graphic.SetColor(_ai.ColorState);
 
             // A ship reaching the player line is removed, and it only costs a life if its centre

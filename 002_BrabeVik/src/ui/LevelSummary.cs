@@ -179,9 +179,8 @@ namespace BrabeVik.ui {
 				}
 
 				// The bar fraction is this player's score over the sum of all players' scores, so
-				// bars show each share of the stage total; with a zero total the division gives
-				// NaN or infinity.
-				_playerBar[i].SetWidthByPercent((double)_playerCurrentScore[i] / _earnedPoints);
+				// bars show each share of the stage total; with a zero total the bars stay empty.
+				_playerBar[i].SetWidthByPercent(_earnedPoints > 0 ? (double)_playerCurrentScore[i] / _earnedPoints : 0);
 				
 				// The score text follows the growing bar edge, 170 to the right of it, while
 				// PlaceElements starts it at 200.

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using DaldeRio.engineCore;
 using DaldeRio.engineCore.file;
@@ -60,8 +61,8 @@ namespace BrabeVik.ui
                 _backPath = (UI.MenuScreen)args;
 
             // display current sound levels
-            _musicVolume.CurrentValue = (uint)(SoundManager.bgmVol * 10);
-            _soundVolume.CurrentValue = (uint)(SoundManager.sfxVol * 10);
+            _musicVolume.CurrentValue = (uint)Math.Round(SoundManager.bgmVol * 10);
+            _soundVolume.CurrentValue = (uint)Math.Round(SoundManager.sfxVol * 10);
         }
 
         public override void update()

@@ -21,14 +21,15 @@ namespace DaldeRio.engineCore.utils.tweens {
 			// Easing only applies strictly between the ends so 0 and 1 stay exact.
 			if ( _ease != null && _t > 0 && _t < 1 ) _t = _ease( _t );
 
-			// Clamped to 1 so a tween that overshoots still ends on exactly the range end.
+			// Clamped to 1 so a tween that overshoots still ends on exactly the range end; the
+			// value is set before finish, so the completion callback sees it.
 			if ( _time >= _target ) {
 				_t = 1;
 				_finish = true;
-				base.finish();
 			}
 
 			value = _start + _range * _t;
+			if ( _finish ) base.finish();
 		}
     }
 }

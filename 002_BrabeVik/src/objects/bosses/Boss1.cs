@@ -183,6 +183,7 @@ namespace BrabeVik.objects.bosses
             Phase3.render(spriteBatch);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
         /// <summary>

@@ -346,6 +346,7 @@ namespace BrabeVik.objects.bosses
             Center.render(spriteBatch);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
         public override float ReceiveDamage(int damage)
@@ -676,7 +677,7 @@ namespace BrabeVik.objects.bosses
             }
             else if (hitArea.bottom >= BrabeVik.GameData.playerHitY)
             {
-                PlayerStatus.ReceiveDamage(1);
+                // destroyFist deals the player damage.
                 destroyFist(true, Left);
                 Laser.useSpriteSheet(SpriteSheet.getSpriteSheet("enemies/boss2/bossBeamXML", "BOSS2_BEAM_FIRE", AssetLoader.ContentType.Xna));
             }

@@ -558,8 +558,8 @@ namespace BrabeVik.objects.bosses {
 
 				case Phases.Phase3:
 					this.skullFistHitArea = new HitArea(this, 112, 115, this.SkullOver.X - ((this.SkullOver.renderRect.Width / 2) - 60), this.SkullOver.Y, true) {
-						type = GetTargetEnemyTypeFromColor(GameData.ColorRef[0]),
-						color = GameData.ColorRef[0]
+						type = GetTargetEnemyTypeFromColor(GameData.ColorRef[skullFistColor]),
+						color = GameData.ColorRef[skullFistColor]
 					};
 
 					world.add(this.skullFistHitArea);
@@ -1083,8 +1083,9 @@ namespace BrabeVik.objects.bosses {
 		public override void render() {
 			Engine.bossFlashAmount.SetValue(hitWhite);
             Engine.bossFlash.CurrentTechnique.Passes[0].Apply();
-			// A new SpriteBatch is created every frame so the boss-flash effect applies only to
-			// the boss layers, drawn with back-to-front sorting by their layerOffset values.
+			// A new SpriteBatch is created every frame, and disposed after drawing, so the
+			// boss-flash effect applies only to the boss layers, drawn with back-to-front sorting
+			// by their layerOffset values.
 			var drawSprite = new SpriteBatch(GameData.GRAPHICSDEVICE);
 			drawSprite.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, SamplerState.LinearClamp, null, null, Engine.bossFlash);
 			TopOver.render(drawSprite);
@@ -1101,6 +1102,7 @@ namespace BrabeVik.objects.bosses {
 			JawOver.render(drawSprite);
 			JawColor.render(drawSprite);
 			drawSprite.End();
+			drawSprite.Dispose();
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -96,9 +97,9 @@ namespace BrabeVik.ui.elements
             // right arrow.
             _elementWidth = (uint)(_bgRight.renderRect.Width + _bgLeft.renderRect.Width);
 
-            // Fill count is MaxValue * 3 - 4, so a maximum of 5 gives 11 fill pieces; with uint
-            // math a MaxValue of 1 wraps to a huge length, and MaxValue 0 does too.
-            _bgFill = new RenderObject[(MaxValue * 3) - 4];
+            // Fill count is MaxValue * 3 - 4, so a maximum of 5 gives 11 fill pieces; a MaxValue
+            // of 1 or 0 gets none.
+            _bgFill = new RenderObject[Math.Max((int)(MaxValue * 3) - 4, 0)];
             for (int i = 0; i < _bgFill.Length; i++)
             {
                 _bgFill[i] = new RenderObject(this);

@@ -57,7 +57,7 @@ namespace BrabeVik.ui.elements
         /// Clamps to Max_Width, then moves the right cap to the end of the fill and scales the fill
         /// texture so its drawn width equals Width.
         /// </summary>
-        public override uint Width { get { return base.Width; } set { base.Width = ( value > Max_Width ) ? Max_Width : value; _right.X = (this.Width + _left.renderRect.Right) - this.X; _fill.scale.X = Width / _fill.renderRect.Width; } }
+        public override uint Width { get { return base.Width; } set { base.Width = ( value > Max_Width ) ? Max_Width : value; _right.X = (this.Width + _left.renderRect.Right) - this.X; _fill.scale.X = (float)Width / _fill.renderRect.Width; } }
 
         public override void render()
         {
